@@ -1,0 +1,142 @@
+using System;
+using System.Data;
+using System.Data.OleDb;
+using System.Web;
+
+namespace DirectoryService
+{
+  
+	///<summary>
+	/// Update the Directory Details
+	/// </summary>
+	public class Update
+	{
+
+        #region Update Command
+       
+		///<summary>
+		/// Update the Directory Details
+		/// </summary>
+		public static bool UpdateDirectory(HttpContext context, string catcode)
+		{
+            OleDbConnection oleDBconnection = new OleDbConnection(clsGetString.GetConString());
+            oleDBconnection.Open();
+            string strSub = string.Empty;
+            strSub = catcode;
+
+            try
+            {
+                OleDbCommand Command = new OleDbCommand();
+                Command.CommandType = CommandType.Text;
+                Command.Connection = oleDBconnection;
+
+                string subcat;
+                string strUpdatesubcat = "Update CatMast set ";
+                string strsubcatwhere = " where CategoryCode=?";
+
+                string strSubCategory = context.Request.Form["txtDirectory"].ToString();
+                string strDescription = context.Request.Form["txtDirDes"].ToString();
+
+                if (strSubCategory.ToString() != "") { strUpdatesubcat = strUpdatesubcat + "RootLinkText=?"; Command.Parameters.Add("RootLinkText", OleDbType.Char).Value = strSubCategory; }
+                else { strUpdatesubcat = strUpdatesubcat + "RootLinkText=''"; }
+                if (strDescription.ToString() != "") { strUpdatesubcat = strUpdatesubcat + ",Description=?"; Command.Parameters.Add("Description", OleDbType.Char).Value = strDescription; }
+                else { strUpdatesubcat = strUpdatesubcat + ",Description=''"; }
+                subcat = strUpdatesubcat + strsubcatwhere;
+                Command.Parameters.Add("CategoryCode", OleDbType.Char).Value = catcode ?? string.Empty;
+                Command.CommandText = subcat;
+                Command.ExecuteNonQuery();
+                oleDBconnection.Close();
+                return true;
+            }
+            catch (Exception SysExp)
+            {
+                return false;
+            }
+
+		}
+
+		#endregion
+
+		#region Move Command
+
+		///<summary>
+		/// Move the Directory Details
+		/// </summary>
+        public static bool MoveCategory(string Catcode, string Subcatcode)
+		{
+			OleDbConnection oleDBconnection = new OleDbConnection(clsGetString.GetConString());
+			oleDBconnection.Open();
+			string Cmdstr="update Subcatmast set CategoryCode =? where SubCatcode=?";
+			OleDbCommand Cmd1=new OleDbCommand(Cmdstr,oleDBconnection); 			
+			Cmd1.Parameters.Add("CategoryCode", OleDbType.Char).Value = Catcode ?? string.Empty;
+			Cmd1.Parameters.Add("SubCatcode", OleDbType.Char).Value = Subcatcode ?? string.Empty;
+			Cmd1.ExecuteNonQuery();
+			oleDBconnection.Close();
+			return true;
+		}
+
+		#endregion
+
+		#region Delete Command
+
+		///<summary>
+		/// delete the Directory Details
+		/// </summary>
+        public static void DeleteCategory(string Catcode)
+		{
+			OleDbConnection oleDBconnection = new OleDbConnection(clsGetString.GetConString());
+                        oleDBconnection.Open();
+                        OleDbTransaction oTransaction=oleDBconnection.BeginTransaction();
+			    try
+			    {
+				string strcat="Delete from catmast where categorycode=?";
+				OleDbCommand Cmdcat = new OleDbCommand(strcat,oleDBconnection,oTransaction);
+				Cmdcat.Parameters.Add("categorycode", OleDbType.Char).Value = Catcode ?? string.Empty;
+				Cmdcat.ExecuteNonQuery();
+
+				string strCustCode= string.Empty;
+				string strCust = "Select CustCode from Subcatmast where CategoryCode=?";
+				OleDbCommand cmdCust = new OleDbCommand(strCust,oleDBconnection,oTransaction);		
+				cmdCust.Parameters.Add("CategoryCode", OleDbType.Char).Value = Catcode ?? string.Empty;
+				OleDbDataReader dr = cmdCust.ExecuteReader();
+				while(dr.Read())
+				{
+					strCustCode=strCustCode + dr[0].ToString() + ',';
+					
+				}
+				dr.Close();
+				strCustCode=strCustCode.Replace(",","','");
+
+				string strSubCat = "Delete from Subcatmast where categorycode=?";
+				OleDbCommand cmdSubCat = new OleDbCommand(strSubCat,oleDBconnection,oTransaction);
+				cmdSubCat.Parameters.Add("categorycode", OleDbType.Char).Value = Catcode ?? string.Empty;
+				cmdSubCat.ExecuteNonQuery();
+
+
+				string strcustMast = "delete from custmast where custcode in ('" + strCustCode + "') ";			
+				OleDbCommand cmdCustMast = new OleDbCommand(strcustMast,oleDBconnection,oTransaction);
+				cmdCustMast.ExecuteNonQuery();
+				cmdCustMast.Parameters.Clear();
+               
+				
+				oTransaction.Commit();
+				
+			    }
+			    catch (Exception SysExp)
+			    {
+			 
+				oTransaction.Rollback();
+                throw SysExp;
+			    }
+	         finally
+	        {			
+	          	oleDBconnection.Close();	
+				System.ComponentModel.Component tr = oleDBconnection;
+  		        tr.Dispose();
+	        }	
+		}
+
+		#endregion
+	}
+
+}
