@@ -17,6 +17,7 @@ namespace DirectoryService
             strPath = strPath.Replace(@"admin\", @"");
             strPath = strPath.Replace(@"Admin\", @"");
             strPath = strPath.Replace(@"ADMIN\", @"");
+            strPath = strPath.Replace(@"/Admin/", @"/");
             string strCon = System.Configuration.ConfigurationSettings.AppSettings["Conn"];
 
             string[] arrCon;
