@@ -123,7 +123,7 @@ namespace DirectoryService
 			}
 			strValues +="</table>";
 			strValues +="</div>";
-			objctrl = this.ParseControl(strValues);	// Parsing the Entire String and copying them to the Control
+			objctrl = new LiteralControl(strValues);	// Handing the Entire String to the page as one Control
 			pnlDirectory.Controls.Add(objctrl);
 		}
 

@@ -69,6 +69,7 @@ namespace DirectoryService
         private void InitializeComponent()
         {    
             btnimageId.Click += new System.Web.UI.ImageClickEventHandler(this.btnimageId_Click);
+            btnGoto.Click += new System.Web.UI.ImageClickEventHandler(this.btnGoto_Click);
             this.Load += new System.EventHandler(this.Page_Load);
         }
         #endregion

@@ -4,6 +4,7 @@
 namespace System.Data.OleDb
 {
 	using System;
+	using System.Data;
 	using Mono.Data.Sqlite;
 
 	/// <summary>
@@ -43,9 +44,12 @@ namespace System.Data.OleDb
 			objSqlite.Close();
 		}
 
+		/// <summary>
+		/// Begins a deferred transaction: like Jet, it locks nothing until it writes.
+		/// </summary>
 		public OleDbTransaction BeginTransaction()
 		{
-			return new OleDbTransaction(objSqlite.BeginTransaction());
+			return new OleDbTransaction(objSqlite.BeginTransaction(IsolationLevel.ReadCommitted));
 		}
 
 		protected override void Dispose(bool disposing)

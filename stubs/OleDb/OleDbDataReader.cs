@@ -77,6 +77,7 @@ namespace System.Data.OleDb
 		{
 			DataTable dtResult = objSelectCommand.ReadAll();
 			dtResult.TableName = strTable;
+			dtResult.AcceptChanges();
 			dsTarget.Tables.Add(dtResult);
 			return dtResult.Rows.Count;
 		}
