@@ -15,7 +15,7 @@ src/DirectoryServices.mdb: src/DirectoryServices.sql
 start: all
 	./serve $(CURDIR)/src $(PORT)
 
-test: src/bin/DirectoryService.dll
+test: all
 	dotnet test tests
 
 .PHONY: all start test
