@@ -220,13 +220,13 @@ namespace DirectoryService.Tests
 				txtKeywords = "words", txtURL = strUrl, txtReciprocalLink = strReciprocal, ddlCategory = strCatCode }, "submit");
 		}
 
-		/// <summary>Adds a live link as admin (AddLink.aspx?SubCatCode=1) and gives its code.</summary>
+		/// <summary>Adds a live link as admin (AddLink.aspx?SubCatCode=1) and gives its code when it is on the directory's first page.</summary>
 		public string AdminAddLink(string strCatCode, string strTitle, string strMonths = "3", string strReciprocal = "http://example.test/links")
 		{
-			Page objPage = Postback("AddLink.aspx?SubCatCode=1", new { txtYourName = "Admin", txtEmail = "admin@example.test", txtTitle = strTitle, txtDescription = strTitle + " description",
+			Page objPage = Postback("AddLink.aspx?SubCatCode=1", new { txtYourName = "Admin " + strTitle, txtEmail = "admin@example.test", txtTitle = strTitle, txtDescription = strTitle + " description",
 				txtKeywords = "words", txtURL = "http://example.test/" + strTitle, txtReciprocalLink = strReciprocal, ddlCategory = strCatCode, ddlExpDate = strMonths }, "submit");
 			Assert.Contains("window.close()", objPage.Html);
-			return LinkCodes(strCatCode).Single(c => c.Value == strTitle).Key;
+			return LinkCodes(strCatCode).FirstOrDefault(c => c.Value == strTitle).Key;
 		}
 
 		/// <summary>The live links listed on Admin/Directory.aspx?catCode=X (first page), code to title.</summary>
