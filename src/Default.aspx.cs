@@ -81,7 +81,7 @@ namespace DirectoryService
 
 				for(int iInnerLoopCounter = 1;iInnerLoopCounter<=3;iInnerLoopCounter++)
 				{
-					if(iRowCounter!=dtCategory.Rows.Count)
+					if(iRowCounter<dtCategory.Rows.Count)
 					{
 						if(dtCategory.Rows[iRowCounter][1].ToString() != strCompareCatcode)
 						{
