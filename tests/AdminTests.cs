@@ -81,7 +81,7 @@ namespace DirectoryService.Tests
 			objPage = objBrowser.Postback("Admin/License.aspx", new { txtkey = " " }, "submit");
 			Assert.False(objPage.Alerts("Invalid License key"));
 			Assert.Equal("STORED-KEY", objPage.Fields()["txtkey"]);
-			Assert.Equal("", objSite.Sql("select count(*) from licensehistory;").Trim().Replace("0", ""));
+			Assert.Equal("0", objSite.Sql("select count(*) from licensehistory;").Trim());
 		}
 	}
 }

@@ -16,7 +16,7 @@ function CallService(strMethod, strCode) {
 function CheckStatus() {
 	var arrBoxes = document.getElementsByName('chkLink');
 	for (var i = 0; i < arrBoxes.length; i++)
-		document.getElementById('status_' + arrBoxes[i].value).parentNode.querySelector('span').innerText = CallService('GetURLStatus', arrBoxes[i].value);
+		arrBoxes[i].closest('tr').querySelector('span').innerText = CallService('GetURLStatus', arrBoxes[i].value);
 }
 function DeleteLinks() {
 	var arrCodes = [];
@@ -64,7 +64,7 @@ in <asp:DropDownList id="ddlDir" runat="server" />
 		<asp:BoundColumn HeaderText="Reciprocal link" DataField="ReciprocalLink" />
 		<asp:BoundColumn HeaderText="Directory" DataField="rootlinktext" />
 		<asp:TemplateColumn HeaderText="Status">
-			<ItemTemplate><input type="hidden" id='status_<%# DataBinder.Eval(Container.DataItem, "subcatcode") %>' /><asp:Label id="lblStatus" runat="server" /></ItemTemplate>
+			<ItemTemplate><asp:Label id="lblStatus" runat="server" /></ItemTemplate>
 		</asp:TemplateColumn>
 	</Columns>
 </asp:DataGrid>
