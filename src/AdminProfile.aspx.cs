@@ -60,10 +60,6 @@ namespace DirectoryService
 					((TextBox)Page.FindControl("txtName")).Text = dr["Name"].ToString();
 				if (dr["Email"].ToString()!="")
 					((TextBox)Page.FindControl("txtEmail")).Text = dr["Email"].ToString();
-				if (dr["Password"].ToString()!="")
-					((TextBox)Page.FindControl("txtPassword")).Attributes["value"]= dr["Password"].ToString();
-				if (dr["Password"].ToString()!="")
-					((TextBox)Page.FindControl("txtCPassword")).Attributes["value"]= dr["Password"].ToString();
 			}
 			dr.Close();
 		}

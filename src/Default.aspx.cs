@@ -97,11 +97,11 @@ namespace DirectoryService
 
 							if(dtCategory.Rows[iRowCounter][0].ToString()!="0" && dtCategory.Rows[iRowCounter][0].ToString()!=string.Empty)
 							{
-								strValues = strValues+"<a href=\"main.aspx\" class=\"directory_heading\" onclick=\"return GetCategoryCode('"+dtCategory.Rows[iRowCounter][1].ToString()+"');\">&nbsp"+dtCategory.Rows[iRowCounter][3]+"&nbsp;<span class=\"directory_counter\">("+dtCategory.Rows[iRowCounter][0].ToString()+")</span></a>";
+								strValues = strValues+"<a href=\"main.aspx\" class=\"directory_heading\" onclick=\"return GetCategoryCode('"+dtCategory.Rows[iRowCounter][1].ToString()+"');\">&nbsp"+Server.HtmlEncode(dtCategory.Rows[iRowCounter][3].ToString())+"&nbsp;<span class=\"directory_counter\">("+dtCategory.Rows[iRowCounter][0].ToString()+")</span></a>";
 							}
 							else
 							{
-								strValues = strValues+"<span class=\"directory_headingNoLink\">"+dtCategory.Rows[iRowCounter][3].ToString()+"</span>&nbsp;<span class=\"directory_counter\">(0)</span>";
+								strValues = strValues+"<span class=\"directory_headingNoLink\">"+Server.HtmlEncode(dtCategory.Rows[iRowCounter][3].ToString())+"</span>&nbsp;<span class=\"directory_counter\">(0)</span>";
 							}							
 
 							strValues = strValues+"<input type = \"hidden\" runat = \"server\" id =\"hdncatcode"+iRowCounter+"\" name =\"hdncatcode"+iRowCounter+"\" value =\""+dtCategory.Rows[iRowCounter][1].ToString()+"\">";
@@ -109,8 +109,8 @@ namespace DirectoryService
 							strValues +="</tr>";
 							strValues +="<tr>";
 
-							strValues = strValues +"<td width=2% align=\"center\" valign=\"middle\"><input type = \"hidden\" runat = \"server\" id =\"hdnDes_"+iRowCounter+"\" name =\"hdnDes"+iRowCounter+"\" value =\""+dtCategory.Rows[iRowCounter][2].ToString()+"\">&nbsp;</td>";
-							strValues +="<td class=\"directory_des\"><span id='SudCat_"+iRowCounter+"' onMouseover=displayFrame(this.id); onmouseout=hideDetails()>"+dtCategory.Rows[iRowCounter][6].ToString()+"</span></TD>";
+							strValues = strValues +"<td width=2% align=\"center\" valign=\"middle\"><input type = \"hidden\" runat = \"server\" id =\"hdnDes_"+iRowCounter+"\" name =\"hdnDes"+iRowCounter+"\" value =\""+Server.HtmlEncode(dtCategory.Rows[iRowCounter][2].ToString())+"\">&nbsp;</td>";
+							strValues +="<td class=\"directory_des\"><span id='SudCat_"+iRowCounter+"' onMouseover=displayFrame(this.id); onmouseout=hideDetails()>"+Server.HtmlEncode(dtCategory.Rows[iRowCounter][6].ToString())+"</span></TD>";
 
 							strValues +="</tr>";	
 							strValues +="</table>";
@@ -148,7 +148,7 @@ namespace DirectoryService
 
 		private void btnimageId_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			Response.Redirect("SearchLink.aspx?Search=" + txtSearch.Text );
+			Response.Redirect("SearchLink.aspx?Search=" + Server.UrlEncode(txtSearch.Text) );
 		}
 
 		public void BindGrid(string catcode)

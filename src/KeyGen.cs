@@ -23,11 +23,17 @@ namespace DirectoryService
             OleDbConnection objcon = new OleDbConnection(clsGetString.GetConString());
             objcon.Open();
             OleDbCommand objcmd = new OleDbCommand("select custcode from KeyGenMast", objcon);
-            OleDbDataReader objread = objcmd.ExecuteReader();
-            while (objread.Read())
-                strval = objread["custcode"].ToString();
-            objread.Close();
-            objcon.Close();
+            try
+            {
+                OleDbDataReader objread = objcmd.ExecuteReader();
+                while (objread.Read())
+                    strval = objread["custcode"].ToString();
+                objread.Close();
+            }
+            finally
+            {
+                objcon.Close();
+            }
             objcmd.Parameters.Clear();
             strkey = new string('0', (10 - strval.ToString().Length));
             strkey = strkey + strval.ToString();
@@ -45,11 +51,17 @@ namespace DirectoryService
             OleDbConnection objcon = new OleDbConnection(clsGetString.GetConString());
             objcon.Open();
             OleDbCommand objcmd = new OleDbCommand("select subcatcode from KeyGenMast", objcon);
-            OleDbDataReader objread = objcmd.ExecuteReader();
-            while (objread.Read())
-                strval = objread["subcatcode"].ToString();
-            objread.Close();
-            objcon.Close();
+            try
+            {
+                OleDbDataReader objread = objcmd.ExecuteReader();
+                while (objread.Read())
+                    strval = objread["subcatcode"].ToString();
+                objread.Close();
+            }
+            finally
+            {
+                objcon.Close();
+            }
             objcmd.Parameters.Clear();
             strkey = new string('0', (10 - strval.ToString().Length));
             strkey = strkey + strval.ToString();
@@ -68,11 +80,17 @@ namespace DirectoryService
             objcon.Open();
             string strsql = "select " + new OleDbCommandBuilder().QuoteIdentifier(Field, objcon) + " from KeyGenMast";		
             OleDbCommand objcmd = new OleDbCommand(strsql, objcon);
-            OleDbDataReader objread = objcmd.ExecuteReader();
-            while (objread.Read())
-                strval = objread[0].ToString();
-            objread.Close();
-            objcon.Close();
+            try
+            {
+                OleDbDataReader objread = objcmd.ExecuteReader();
+                while (objread.Read())
+                    strval = objread[0].ToString();
+                objread.Close();
+            }
+            finally
+            {
+                objcon.Close();
+            }
             objcmd.Parameters.Clear();
             strkey = new string('0',(10-strval.ToString().Length));
             strkey = strkey + strval.ToString();

@@ -73,7 +73,7 @@ namespace DirectoryService
         /// </summary>	
         private void btnimageId_Click(object sender, System.Web.UI.ImageClickEventArgs e)
         {
-            Response.Redirect("SearchLink.aspx?Search=" + txtSearch.Text.Trim());		
+            Response.Redirect("SearchLink.aspx?Search=" + Server.UrlEncode(txtSearch.Text.Trim()));		
         }
     }
 }

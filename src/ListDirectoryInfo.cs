@@ -48,6 +48,7 @@ namespace DirectoryService
 				else if(objread["keyname"].ToString()=="Email")
 					strEmail=objread["keyvalue"].ToString();
 			objread.Close();
+			objcon.Close();
 			//Final string concatnation
 			strreturn=strurl + "^" +strTitle + "^" +strDescription + "^" + strKeywords + "^" + strEmail;
 			return strreturn;					
@@ -227,6 +228,7 @@ namespace DirectoryService
 		while(objread.Read())
 		strval=objread[0].ToString();						
 		objread.Close();
+		objcon.Close();
 		return strval;
 		}
 		/// <summary>
@@ -247,6 +249,7 @@ namespace DirectoryService
 		while(objread.Read())
 		strval=objread[0].ToString();						
 		objread.Close();
+		objcon.Close();
 		return strval;
 		}		
 		/// <summary>
@@ -296,7 +299,7 @@ namespace DirectoryService
 			string strsql="Select RootLinkText,description from catmast where CategoryCode=?";
 			OleDbCommand objcmd=new OleDbCommand (strsql,objcon);
 			objcmd.Parameters.AddWithValue("@CategoryCode", Catcode ?? string.Empty);
-			OleDbDataReader objread=objcmd.ExecuteReader() ;			
+			OleDbDataReader objread=objcmd.ExecuteReader(CommandBehavior.CloseConnection) ;			
 			return objread;
 		}
 		/// <summary>
@@ -318,9 +321,9 @@ namespace DirectoryService
 			while(objGetCusCoderead.Read())
 			 strCode=objGetCusCoderead[0].ToString();		
 			objGetCusCoderead.Close();
-			string strBindValue = "select s.categorycode , s.linktext , s.linkdesc , s.url , s.keywords , s.reciprocallink , c.contactname , c.email from subcatmast s , custmast c where s.custcode=? and c.custcode=? ";
+			string strBindValue = "select s.categorycode , s.linktext , s.linkdesc , s.url , s.keywords , s.reciprocallink , c.contactname , c.email from subcatmast s , custmast c where s.SubCatCode=? and c.custcode=? ";
 			OleDbCommand objBindValueCmd = new OleDbCommand(strBindValue,objcon );
-			objBindValueCmd.Parameters.AddWithValue("@scustcode", strCode);
+			objBindValueCmd.Parameters.AddWithValue("@SubCatCode", strSubCatCode ?? string.Empty);
 			objBindValueCmd.Parameters.AddWithValue("@ccustcode", strCode);
 			OleDbDataAdapter objda = new OleDbDataAdapter();
 			objda.SelectCommand=objBindValueCmd;		
@@ -345,10 +348,9 @@ namespace DirectoryService
 			OleDbDataAdapter objda=new OleDbDataAdapter();
 			objda.SelectCommand=objcmd;
 			OleDbDataReader objread=objcmd.ExecuteReader(CommandBehavior.CloseConnection);					
-		    if(objread.HasRows)
-			return true;
-			else
-			return false;		   
+			bool blResult=objread.HasRows;
+			objread.Close();
+			return blResult;
 		}
 		/// <summary>
 		/// To update license. Used to determine days since used.
@@ -423,6 +425,7 @@ namespace DirectoryService
             while (objread.Read())
                 strval = objread[0].ToString();
             objread.Close();
+            objcon.Close();
             return strval;
         }
 		/// <summary>
@@ -462,6 +465,7 @@ namespace DirectoryService
 		while(objread.Read())
 		strval=objread[0].ToString();						
 		objread.Close();
+		objcon.Close();
 		return strval;
 		}
 		/// <summary>
@@ -486,6 +490,7 @@ namespace DirectoryService
 		strreturnvalues=objread["User"].ToString () + "^" + objread["Password"].ToString () + "^" + objread["UType"].ToString () + "^" + objread["UCode"].ToString ()    ;
 		}
 		objread.Close();
+		objcon.Close();
 		return strreturnvalues;
 		}
 	  }		

@@ -47,7 +47,7 @@ namespace DirectoryService
 		/// <summary>
 		/// Builds the parameter marks for an IN list with the given number of values.
 		/// </summary>
-		private static string GetInMarks(int iCount)
+		internal static string GetInMarks(int iCount)
 		{
 			string strMarks = string.Empty;
 			for(int i=0;i<iCount;i++)
@@ -62,15 +62,20 @@ namespace DirectoryService
 		/// <summary>
 		/// Adds one parameter for each value of an IN list.
 		/// </summary>
-		private static void AddInParameters(OleDbCommand cmd, string [] arrValues)
+		internal static void AddInParameters(OleDbCommand cmd, string [] arrValues)
 		{
 			for(int i=0;i<arrValues.Length;i++)
 				cmd.Parameters.Add(new OleDbParameter("@p"+i,arrValues[i]));
 		}
 
-		[WebMethod]
+		[WebMethod(EnableSession=true)]
 		public void AllowPendingLinksService( string strCode , string strMonth )
 		{				
+			if(Session["UserInfo"]==null || Session["UserInfo"].ToString()==string.Empty)
+			{
+				HttpContext.Current.Response.StatusCode = 403;	// not logged in as admin
+				return;
+			}
 			string strSql= string.Empty;			
 			OleDbConnection con= new OleDbConnection(clsGetString.GetConString());			
 			con.Open();				
@@ -101,7 +106,7 @@ namespace DirectoryService
 					cmd.CommandText=strSql;
 					cmd.Transaction=trans;
 					cmd.Parameters.Clear();
-					cmd.Parameters.Add(new OleDbParameter("@ExpDate",dttemp.ToString()));
+					cmd.Parameters.Add(new OleDbParameter("@ExpDate",dttemp));
 					cmd.Parameters.Add(new OleDbParameter("@Expmonth",Convert.ToInt32(arrtemp[1])));
 					cmd.Parameters.Add(new OleDbParameter("@SubCatCode",arrtemp[0]));
 					cmd.ExecuteNonQuery();
@@ -121,9 +126,14 @@ namespace DirectoryService
 			HttpContext.Current.Response.Write("Saved");
 		}
 
-		[WebMethod]
+		[WebMethod(EnableSession=true)]
 		public void RejectPendingLinksService(string strCode)
 		{						
+			if(Session["UserInfo"]==null || Session["UserInfo"].ToString()==string.Empty)
+			{
+				HttpContext.Current.Response.StatusCode = 403;	// not logged in as admin
+				return;
+			}
 			string strSql= string.Empty;			
 			string strSqlSel= string.Empty;
 			string strCustCode= string.Empty;			

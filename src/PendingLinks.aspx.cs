@@ -237,8 +237,14 @@ namespace DirectoryService
 			OleDbCommand cmd=new OleDbCommand(sqlStr,Con);	
 			DataSet dsItems = new DataSet();			
 			OleDbDataAdapter sqlAdp = new OleDbDataAdapter(cmd);				
-			sqlAdp.Fill(dsItems,"PendingLinks");
-			Con.Close();
+			try
+			{
+				sqlAdp.Fill(dsItems,"PendingLinks");
+			}
+			finally
+			{
+				Con.Close();
+			}
 			return dsItems;
 	}
 

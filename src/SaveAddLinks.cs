@@ -92,7 +92,7 @@ namespace DirectoryService
                     if (strExp.ToString() != "") { strUpdatesubcat = strUpdatesubcat + ",ExpMonth=?"; Command.Parameters.Add("ExpMonth", OleDbType.Char).Value = strExp; }
                     else { strUpdatesubcat = strUpdatesubcat + ",ExpMonth=''"; }
 
-                    strUpdatesubcat = strUpdatesubcat + ",ExpDate='" + ExpDate + "'";
+                    strUpdatesubcat = strUpdatesubcat + ",ExpDate=?"; Command.Parameters.Add("ExpDate", OleDbType.Date).Value = ExpDate;
 
                     if (strreciprocal_link.ToString() != "") { strUpdatesubcat = strUpdatesubcat + ",ReciprocalLink=?"; Command.Parameters.Add("ReciprocalLink", OleDbType.Char).Value = strreciprocal_link; }
                     else { strUpdatesubcat = strUpdatesubcat + ",ReciprocalLink=''"; }
@@ -113,6 +113,7 @@ namespace DirectoryService
                 }
                 catch (SystemException SysExp)
                 {
+                    oTrans.Rollback();
                     return false;
 
                 }
@@ -262,6 +263,7 @@ namespace DirectoryService
             string strCatCode = string.Empty;
             KeyGen objKeyGen = new KeyGen();
             strCatCode = objKeyGen.GenerateKeyValue("CategoryCode");
+            OleDbTransaction oTrans = oleDBconnection.BeginTransaction();
             try
             {
                 OleDbCommand Command = new OleDbCommand();
@@ -274,6 +276,7 @@ namespace DirectoryService
 
                 
                 OleDbCommand catCmd = new OleDbCommand(catmast, oleDBconnection);
+                catCmd.Transaction = oTrans;
                 catCmd.Parameters.Add("CategoryCode", OleDbType.Char).Value = strCatCode;
                 if (strSubCategory.ToString() != "") { catCmd.Parameters.Add("RootLinkText", OleDbType.Char).Value = strSubCategory; }
                 else { catCmd.Parameters.Add("RootLinkText", OleDbType.Char).Value = System.DBNull.Value; }
@@ -286,15 +289,22 @@ namespace DirectoryService
 
                 string querycatcode = "update keygenmast set CategoryCode=CategoryCode+1";
                 OleDbCommand KeyCatCodeCmd = new OleDbCommand(querycatcode, oleDBconnection);
+                KeyCatCodeCmd.Transaction = oTrans;
                 KeyCatCodeCmd.ExecuteNonQuery();
                 KeyCatCodeCmd.Parameters.Clear();
 
+                oTrans.Commit();
                 oleDBconnection.Close();
                 return true;
             }
             catch (Exception SysExp)
             {
+                oTrans.Rollback();
                 return false;
+            }
+            finally
+            {
+                oleDBconnection.Close();
             }
         }
         #endregion

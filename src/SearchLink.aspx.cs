@@ -158,6 +158,7 @@ namespace DirectoryService
                 else
                 {
                     pnlpaging.Visible = false;
+                    dgLinks.Visible = false;
                     lblSearchResult.Text = "No Record Found";
                 }
                 int currentValue = dgLinks.CurrentPageIndex;

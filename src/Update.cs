@@ -52,6 +52,10 @@ namespace DirectoryService
             {
                 return false;
             }
+            finally
+            {
+                oleDBconnection.Close();
+            }
 
 		}
 
@@ -70,8 +74,14 @@ namespace DirectoryService
 			OleDbCommand Cmd1=new OleDbCommand(Cmdstr,oleDBconnection); 			
 			Cmd1.Parameters.Add("CategoryCode", OleDbType.Char).Value = Catcode ?? string.Empty;
 			Cmd1.Parameters.Add("SubCatcode", OleDbType.Char).Value = Subcatcode ?? string.Empty;
-			Cmd1.ExecuteNonQuery();
-			oleDBconnection.Close();
+			try
+			{
+				Cmd1.ExecuteNonQuery();
+			}
+			finally
+			{
+				oleDBconnection.Close();
+			}
 			return true;
 		}
 
@@ -105,7 +115,7 @@ namespace DirectoryService
 					
 				}
 				dr.Close();
-				strCustCode=strCustCode.Replace(",","','");
+				string [] arrCustCodes = strCustCode.Split(',');
 
 				string strSubCat = "Delete from Subcatmast where categorycode=?";
 				OleDbCommand cmdSubCat = new OleDbCommand(strSubCat,oleDBconnection,oTransaction);
@@ -113,8 +123,9 @@ namespace DirectoryService
 				cmdSubCat.ExecuteNonQuery();
 
 
-				string strcustMast = "delete from custmast where custcode in ('" + strCustCode + "') ";			
+				string strcustMast = "delete from custmast where custcode in (" + PendingLinkService.GetInMarks(arrCustCodes.Length) + ") ";			
 				OleDbCommand cmdCustMast = new OleDbCommand(strcustMast,oleDBconnection,oTransaction);
+				PendingLinkService.AddInParameters(cmdCustMast,arrCustCodes);
 				cmdCustMast.ExecuteNonQuery();
 				cmdCustMast.Parameters.Clear();
                

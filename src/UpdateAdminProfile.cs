@@ -32,8 +32,14 @@ namespace DirectoryService
             Cmd1.Parameters.Add("password", OleDbType.Char).Value = pwd;
             Cmd1.Parameters.Add("name", OleDbType.Char).Value = Name;
             Cmd1.Parameters.Add("email", OleDbType.Char).Value = email;
-            Cmd1.ExecuteNonQuery();
-            oleDBconnection.Close();
+            try
+            {
+                Cmd1.ExecuteNonQuery();
+            }
+            finally
+            {
+                oleDBconnection.Close();
+            }
             return true;
 		}
 	}

@@ -59,6 +59,8 @@ namespace DirectoryService.Tests
 			Browser objBrowser = objSite.Admin();
 			Page objPage = objBrowser.Get("Admin/AdminProfile.aspx");
 			Assert.Equal("Confirm Password", objPage.Text("cptCPwd"));
+			Assert.Equal("", objPage.Fields()["txtPassword"]);
+			Assert.Equal("", objPage.Fields()["txtCPassword"]);
 			objPage = objBrowser.Postback("Admin/AdminProfile.aspx", new { txtName = "Chief Editor", txtEmail = "chief@example.test", txtPassword = "s3cret", txtCPassword = "s3cret" }, "submit", objPage);
 			Assert.True(objPage.Alerts("Successfully Saved."));
 			Dictionary<string, string> dicFields = objBrowser.Get("Admin/AdminProfile.aspx").Fields();

@@ -32,8 +32,10 @@ namespace DirectoryService.Tests
 			string strTrees = Directory(objAdmin, "Trees", 2);
 			string strEmpty = objAdmin.AddDirectory("Empty");
 			objAdmin.AddDirectory("Third");
-			objAdmin.AddDirectory("Fourth");
+			objAdmin.AddDirectory("Fish & \"Chips\"");
 			Page objPage = objSite.Browser().Get("");
+			Assert.Contains("<span class=\"directory_headingNoLink\">Fish &amp; &quot;Chips&quot;</span>", objPage.Html);
+			Assert.Contains("value =\"Fish &amp; &quot;Chips&quot; description\"", objPage.Html);
 			Assert.Contains("GetCategoryCode('" + strTrees + "');\">&nbspTrees&nbsp;<span class=\"directory_counter\">(2)</span></a>", objPage.Html);
 			Assert.Contains("<span class=\"directory_headingNoLink\">Empty</span>&nbsp;<span class=\"directory_counter\">(0)</span>", objPage.Html);
 			Assert.DoesNotContain("GetCategoryCode('" + strEmpty + "')", objPage.Html);

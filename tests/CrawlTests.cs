@@ -99,6 +99,8 @@ namespace DirectoryService.Tests
 			objPage = objAdmin.Postback("Admin/CrawlService.aspx", new { txtStDate = "", txtEndDate = "", ddlDir = strOther }, "btnSearchDir", objPage);
 			Assert.Equal(new[] { strElsewhere }, Listed(objPage));
 			Assert.True(objAdmin.Postback("Admin/CrawlService.aspx", new { txtStDate = "01/01/2019", txtEndDate = "31/01/2019", ddlDir = "" }, "btnSearchDir", objPage).Alerts("No Record(s) Found"));
+			Assert.True(objAdmin.Postback("Admin/CrawlService.aspx", new { txtStDate = "2020-06-01", txtEndDate = "2020-06-30", ddlDir = "" }, "btnSearchDir", objPage).Alerts("Invalid date"));
+			Assert.Equal(HttpStatusCode.Forbidden, objSite.Browser().Post("Admin/BrokenLinkService.asmx/DeleteSubDir", new Dictionary<string, string> { ["strCode"] = dicCodes["three"] }).Status);
 			Assert.Equal("Deleted", objAdmin.Post("Admin/BrokenLinkService.asmx/DeleteSubDir", new Dictionary<string, string> { ["strCode"] = dicCodes["one"] + "," + dicCodes["two"] }).Html);
 			objPage = objAdmin.Postback("Admin/CrawlService.aspx", new { txtStDate = "", txtEndDate = "", ddlDir = strCatCode }, "btnSearchDir");
 			Assert.Equal(new[] { dicCodes["pass"], dicCodes["fail"], dicCodes["three"], dicCodes["four"], dicCodes["five"] }, Listed(objPage));

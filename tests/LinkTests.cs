@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using Xunit;
 
 namespace DirectoryService.Tests
@@ -54,6 +55,8 @@ namespace DirectoryService.Tests
 			Dictionary<string, string> dicPending = objAdmin.PendingCodes();
 			string strWelcome = dicPending.Single(c => c.Value == "Welcome").Key;
 			string strUnwanted = dicPending.Single(c => c.Value == "Unwanted").Key;
+			Assert.Equal(HttpStatusCode.Forbidden, objVisitor.Approve(new Dictionary<string, string> { [strWelcome] = "3" }).Status);
+			Assert.Equal(HttpStatusCode.Forbidden, objVisitor.Post("Admin/PendingLinkService.asmx/RejectPendingLinksService", new Dictionary<string, string> { ["strCode"] = strWelcome }).Status);
 			Assert.Equal("Saved", objAdmin.Approve(new Dictionary<string, string> { [strWelcome] = "3" }).Html);
 			Assert.Equal("Rejected", objAdmin.Post("Admin/PendingLinkService.asmx/RejectPendingLinksService", new Dictionary<string, string> { ["strCode"] = strUnwanted }).Html);
 			Assert.Empty(objAdmin.PendingCodes());
@@ -73,7 +76,9 @@ namespace DirectoryService.Tests
 			string strOther = objAdmin.AddDirectory("Other links");
 			Page objPage = objAdmin.Get("AddLink.aspx?SubCatCode=1");
 			Assert.Contains("ddlExpDate", objPage.Html);
+			string strGlobe = objAdmin.AdminAddLink(strCatCode, "Globe");
 			string strCode = objAdmin.AdminAddLink(strCatCode, "Atlas", "12");
+			objSite.Sql("update subcatmast set custcode=(select custcode from subcatmast where subcatcode='" + strCode + "') where subcatcode='" + strGlobe + "';");
 			Assert.NotNull(strCode);
 			Assert.Contains("Atlas", objSite.Browser().Get("Default.aspx?CatCode=" + strCatCode).Html);
 			string strUrl = "AddLink.aspx?SubCatCode=" + strCode;
@@ -84,7 +89,7 @@ namespace DirectoryService.Tests
 			Assert.Equal("12", dicFields["ddlExpDate"]);
 			objPage = objAdmin.Postback(strUrl, new { txtTitle = "World Atlas", txtYourName = "Mapper", txtEmail = "maps@example.test", ddlCategory = strOther, ddlExpDate = "6" }, "submit", objPage);
 			Assert.Contains("window.opener.location.href='Admin/Directory.aspx'", objPage.Html);
-			Assert.Empty(objAdmin.LinkCodes(strCatCode));
+			Assert.Equal(new[] { strGlobe }, objAdmin.LinkCodes(strCatCode).Keys.ToArray());
 			Assert.Equal("World Atlas", objAdmin.LinkCodes(strOther)[strCode]);
 			Assert.Equal("1", objSite.Sql("select count(*) from subcatmast where linktext like '%Atlas';").Trim());
 			Assert.StartsWith("Mapper|maps@example.test|6|" + System.DateTime.Now.AddMonths(6).ToString("yyyy-MM-dd"),

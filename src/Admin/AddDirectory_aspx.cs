@@ -74,16 +74,19 @@ namespace DirectoryService.Admin
 			HttpRequest objreq = Request;
 			HttpResponse objres = Response;
 			HttpContext objcontext = new HttpContext(objreq,objres);
+			bool flag;
 			if(catcode=="")
 			{
-				bool flag = SaveAddLinks.SaveDirectory(objcontext);
+				flag = SaveAddLinks.SaveDirectory(objcontext);
 			}
 			else
 			{
-				bool flag = Update.UpdateDirectory(objcontext,catcode);
+				flag = Update.UpdateDirectory(objcontext,catcode);
 			}
 			//End of Update
 			string strScript = "<script>window.opener.location.href='Directory.aspx';window.close();</script>";
+			if(!flag)
+				strScript = "<script>alert('Directory not saved.');</script>";
 			RegisterClientScriptBlock( "nothing", strScript );
 		}
 	}

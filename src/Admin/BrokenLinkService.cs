@@ -41,9 +41,14 @@ namespace DirectoryService.Admin
 		}
 		
 		#endregion
-		[WebMethod]
+		[WebMethod(EnableSession=true)]
 		public void  GetURLStatus(string strCode)
 		{
+			if(Session["UserInfo"]==null || Session["UserInfo"].ToString()==string.Empty)
+			{
+				HttpContext.Current.Response.StatusCode = 403;	// not logged in as admin
+				return;
+			}
 			string s=string.Empty;
 					s=GetUrlStatusNew(strCode);
 			HttpContext.Current.Response.Write(s);
@@ -78,13 +83,20 @@ namespace DirectoryService.Admin
 					httReq.Timeout = 30000;
 					HttpWebResponse httResp =(HttpWebResponse)httReq.GetResponse();
 					StreamReader sr = new StreamReader(httResp.GetResponseStream());
-					string semiContent = sr.ReadToEnd();
+					string semiContent = string.Empty;
+					try
+					{
+						semiContent = sr.ReadToEnd();
+					}
+					finally
+					{
+						httResp.Close();
+						sr.Close();
+					}
 					semiContent = semiContent.ToLower();
-					httResp.Close();
-					sr.Close();
 					if(strAuxList !="")
 					{
-						if(semiContent.IndexOf(strAuxList.ToLower())>0)
+						if(semiContent.IndexOf(strAuxList.ToLower())>=0)
 						{
 							strvalue = "Pass";
 						}
@@ -113,26 +125,32 @@ namespace DirectoryService.Admin
 			string strUrlval=string.Empty;
 			System.Data.OleDb.OleDbConnection Edconnection = new System.Data.OleDb.OleDbConnection(clsGetString.GetConString() );
 			Edconnection.Open();
-			string strselect= "Select reciprocallink from subcatmast where subcatCode=?";
-			System.Data.OleDb.OleDbCommand Edcommand = new System.Data.OleDb.OleDbCommand ( strselect,Edconnection);
-			Edcommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@subCatCode", subCatcode == null ? string.Empty : subCatcode));
-			System.Data.OleDb.OleDbDataReader Eddr = Edcommand.ExecuteReader();
-			while (Eddr.Read())
+			try
 			{
-				rlVal = Eddr["reciprocallink"].ToString() ;
-			}
-			Eddr.Close();
+				string strselect= "Select reciprocallink from subcatmast where subcatCode=?";
+				System.Data.OleDb.OleDbCommand Edcommand = new System.Data.OleDb.OleDbCommand ( strselect,Edconnection);
+				Edcommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@subCatCode", subCatcode == null ? string.Empty : subCatcode));
+				System.Data.OleDb.OleDbDataReader Eddr = Edcommand.ExecuteReader();
+				while (Eddr.Read())
+				{
+					rlVal = Eddr["reciprocallink"].ToString() ;
+				}
+				Eddr.Close();
 			
-			string strSel = "Select keyvalue from submaster where keyname='CrawlURLVal'";
-			System.Data.OleDb.OleDbCommand cmd = new System.Data.OleDb.OleDbCommand ( strSel,Edconnection);
-			System.Data.OleDb.OleDbDataReader cmdDR = cmd.ExecuteReader();
-			while (cmdDR.Read())
-			{
-				clVal = cmdDR["keyvalue"].ToString() ;
-				clVal=clVal.ToLower();
+				string strSel = "Select keyvalue from submaster where keyname='CrawlURLVal'";
+				System.Data.OleDb.OleDbCommand cmd = new System.Data.OleDb.OleDbCommand ( strSel,Edconnection);
+				System.Data.OleDb.OleDbDataReader cmdDR = cmd.ExecuteReader();
+				while (cmdDR.Read())
+				{
+					clVal = cmdDR["keyvalue"].ToString() ;
+					clVal=clVal.ToLower();
+				}
+				cmdDR.Close();
 			}
-			cmdDR.Close();
-			Edconnection.Close();
+			finally
+			{
+				Edconnection.Close();
+			}
 
 			if(rlVal !="" && clVal !="")
 				strUrlval =rlVal +"^"+ clVal;
@@ -140,9 +158,14 @@ namespace DirectoryService.Admin
 				strUrlval ="";
 			return strUrlval;
 		}
-		[WebMethod]
+		[WebMethod(EnableSession=true)]
 		public void DeleteSubDir(string strCode)
 		{
+			if(Session["UserInfo"]==null || Session["UserInfo"].ToString()==string.Empty)
+			{
+				HttpContext.Current.Response.StatusCode = 403;	// not logged in as admin
+				return;
+			}
 			string strSQL=string.Empty;
 			System.Data.OleDb.OleDbConnection dbConn = new System.Data.OleDb.OleDbConnection(clsGetString.GetConString() );
 			dbConn.Open();

@@ -106,6 +106,11 @@ namespace DirectoryService.Admin
 				endDate=endDate;
 				endDate=ConvertDateTime(endDate,false);
 			}
+			if(stDate==null || endDate==null)
+			{
+				Page.RegisterClientScriptBlock("NoRec","<script>alert('Invalid date')</script>" );
+				return;
+			}
 			grdSrch.PageSize=5;
 			dsSrch = objInfo.GetBrokenLinksDetails(stDate,endDate,dirValue);
 			grdSrch.DataSource = dsSrch;
@@ -216,6 +221,8 @@ namespace DirectoryService.Admin
 			{
 				string[] strDt = dtVal.Split(' ');
 				string[] strVal1 = strDt[0].Split('/');
+				if(strVal1.Length < 3)
+					return null;
 				if(flag==true)
 				{
 					if(strDt.Length > 1)

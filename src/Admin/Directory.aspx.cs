@@ -294,7 +294,14 @@ namespace DirectoryService.Admin
 			string sqlStr="Delete from subcatmast where subcatcode=?";
 			OleDbCommand cmd=new OleDbCommand(sqlStr,Con);
 			cmd.Parameters.Add(new OleDbParameter("@subcatcode",strCat));
-			cmd.ExecuteNonQuery();
+			try
+			{
+				cmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				Con.Close();
+			}
 			Response.Redirect("Directory.aspx");
 		}
 		

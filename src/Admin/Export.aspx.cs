@@ -173,6 +173,8 @@ namespace DirectoryService.Admin
 			{
 				string [] strSpl= dtVal.Split(new char[]{' '});
 				string [] str = strSpl[0].Split(new char[]{'/'});
+				if(str.Length < 3)
+					return strDt;
 
 				if(flag)
 				{
