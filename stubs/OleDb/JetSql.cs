@@ -75,27 +75,18 @@ namespace System.Data.OleDb
 			strSql = Regex.Replace(strSql, @"\bdate\(\s*\)", "date('now','localtime')", RegexOptions.IgnoreCase);
 			// + joining text
 			strSql = Regex.Replace(strSql, @"\+(\s*')", "||$1");
-			// a date written as text in the culture's own format
-			strSql = Regex.Replace(strSql, @"'([^']*)'", delegate(Match m)
-			{
-				object objValue = ToStoredValue(m.Groups[1].Value);
-				return "'" + objValue.ToString().Replace("'", "''") + "'";
-			});
 			return strSql;
 		}
 
 		/// <summary>
-		/// Gives a parameter's value as it is stored: dates, and text in the culture's date format, as yyyy-MM-dd HH:mm:ss.
+		/// Gives a parameter's value as it is stored: dates as yyyy-MM-dd HH:mm:ss.
 		/// </summary>
 		public static object ToStoredValue(object objValue)
 		{
-			DateTime dtValue;
 			if(objValue == null)
 				return DBNull.Value;
 			if(objValue is DateTime)
 				return ((DateTime)objValue).ToString(StoredDate, CultureInfo.InvariantCulture);
-			if(objValue is string && DateTime.TryParseExact((string)objValue, "G", CultureInfo.CurrentCulture, DateTimeStyles.None, out dtValue))
-				return dtValue.ToString(StoredDate, CultureInfo.InvariantCulture);
 			return objValue;
 		}
 	}
