@@ -245,37 +245,31 @@ namespace DirectoryService
 			
 			OleDbDataReader objDataReader = ListDirectoryInfo.Bind(this.hdnSubCatCode.Value);
 
-			try
+			if(objDataReader.Read())
 			{
-				if(objDataReader.Read())
-				{
-					if(objDataReader["contactname"].ToString() != "")
-						((TextBox)this.Page.FindControl("txtYourName")).Text = objDataReader["contactname"].ToString();
+				if(objDataReader["contactname"].ToString() != "")
+					((TextBox)this.Page.FindControl("txtYourName")).Text = objDataReader["contactname"].ToString();
 
-					if(objDataReader["Email"].ToString() != "")
-						((TextBox)this.Page.FindControl("txtEmail")).Text = objDataReader["Email"].ToString();
+				if(objDataReader["Email"].ToString() != "")
+					((TextBox)this.Page.FindControl("txtEmail")).Text = objDataReader["Email"].ToString();
 
-					if(objDataReader["linktext"].ToString() != "")
-						((TextBox)this.Page.FindControl("txtTitle")).Text = objDataReader["linktext"].ToString();
+				if(objDataReader["linktext"].ToString() != "")
+					((TextBox)this.Page.FindControl("txtTitle")).Text = objDataReader["linktext"].ToString();
 
-					if(objDataReader["linkdesc"].ToString() != "")
-						((TextBox)this.Page.FindControl("txtDescription")).Text = objDataReader["linkdesc"].ToString();
+				if(objDataReader["linkdesc"].ToString() != "")
+					((TextBox)this.Page.FindControl("txtDescription")).Text = objDataReader["linkdesc"].ToString();
 
-					if(objDataReader["url"].ToString() != "")
-						((TextBox)this.Page.FindControl("txtURL")).Text = objDataReader["url"].ToString();
+				if(objDataReader["url"].ToString() != "")
+					((TextBox)this.Page.FindControl("txtURL")).Text = objDataReader["url"].ToString();
 
-					if(objDataReader["keywords"].ToString() != "")
-						((TextBox)this.Page.FindControl("txtKeywords")).Text = objDataReader["keywords"].ToString();
+				if(objDataReader["keywords"].ToString() != "")
+					((TextBox)this.Page.FindControl("txtKeywords")).Text = objDataReader["keywords"].ToString();
 
-					if(objDataReader["reciprocallink"].ToString() != "")
-						((TextBox)this.Page.FindControl("txtReciprocalLink")).Text = objDataReader["reciprocallink"].ToString();
+				if(objDataReader["reciprocallink"].ToString() != "")
+					((TextBox)this.Page.FindControl("txtReciprocalLink")).Text = objDataReader["reciprocallink"].ToString();
 
-				}
 			}
-			finally
-			{
-				objDataReader.Close();
-			}
+			objDataReader.Close();
 
 		}
 	}

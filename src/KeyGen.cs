@@ -23,17 +23,11 @@ namespace DirectoryService
             OleDbConnection objcon = new OleDbConnection(clsGetString.GetConString());
             objcon.Open();
             OleDbCommand objcmd = new OleDbCommand("select custcode from KeyGenMast", objcon);
-            try
-            {
-                OleDbDataReader objread = objcmd.ExecuteReader();
-                while (objread.Read())
-                    strval = objread["custcode"].ToString();
-                objread.Close();
-            }
-            finally
-            {
-                objcon.Close();
-            }
+            OleDbDataReader objread = objcmd.ExecuteReader();
+            while (objread.Read())
+                strval = objread["custcode"].ToString();
+            objread.Close();
+            objcon.Close();
             objcmd.Parameters.Clear();
             strkey = new string('0', (10 - strval.ToString().Length));
             strkey = strkey + strval.ToString();
@@ -51,17 +45,11 @@ namespace DirectoryService
             OleDbConnection objcon = new OleDbConnection(clsGetString.GetConString());
             objcon.Open();
             OleDbCommand objcmd = new OleDbCommand("select subcatcode from KeyGenMast", objcon);
-            try
-            {
-                OleDbDataReader objread = objcmd.ExecuteReader();
-                while (objread.Read())
-                    strval = objread["subcatcode"].ToString();
-                objread.Close();
-            }
-            finally
-            {
-                objcon.Close();
-            }
+            OleDbDataReader objread = objcmd.ExecuteReader();
+            while (objread.Read())
+                strval = objread["subcatcode"].ToString();
+            objread.Close();
+            objcon.Close();
             objcmd.Parameters.Clear();
             strkey = new string('0', (10 - strval.ToString().Length));
             strkey = strkey + strval.ToString();
@@ -80,17 +68,11 @@ namespace DirectoryService
             objcon.Open();
             string strsql = "select " + new OleDbCommandBuilder().QuoteIdentifier(Field, objcon) + " from KeyGenMast";		
             OleDbCommand objcmd = new OleDbCommand(strsql, objcon);
-            try
-            {
-                OleDbDataReader objread = objcmd.ExecuteReader();
-                while (objread.Read())
-                    strval = objread[0].ToString();
-                objread.Close();
-            }
-            finally
-            {
-                objcon.Close();
-            }
+            OleDbDataReader objread = objcmd.ExecuteReader();
+            while (objread.Read())
+                strval = objread[0].ToString();
+            objread.Close();
+            objcon.Close();
             objcmd.Parameters.Clear();
             strkey = new string('0',(10-strval.ToString().Length));
             strkey = strkey + strval.ToString();

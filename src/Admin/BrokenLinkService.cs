@@ -125,32 +125,26 @@ namespace DirectoryService.Admin
 			string strUrlval=string.Empty;
 			System.Data.OleDb.OleDbConnection Edconnection = new System.Data.OleDb.OleDbConnection(clsGetString.GetConString() );
 			Edconnection.Open();
-			try
+			string strselect= "Select reciprocallink from subcatmast where subcatCode=?";
+			System.Data.OleDb.OleDbCommand Edcommand = new System.Data.OleDb.OleDbCommand ( strselect,Edconnection);
+			Edcommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@subCatCode", subCatcode == null ? string.Empty : subCatcode));
+			System.Data.OleDb.OleDbDataReader Eddr = Edcommand.ExecuteReader();
+			while (Eddr.Read())
 			{
-				string strselect= "Select reciprocallink from subcatmast where subcatCode=?";
-				System.Data.OleDb.OleDbCommand Edcommand = new System.Data.OleDb.OleDbCommand ( strselect,Edconnection);
-				Edcommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@subCatCode", subCatcode == null ? string.Empty : subCatcode));
-				System.Data.OleDb.OleDbDataReader Eddr = Edcommand.ExecuteReader();
-				while (Eddr.Read())
-				{
-					rlVal = Eddr["reciprocallink"].ToString() ;
-				}
-				Eddr.Close();
+				rlVal = Eddr["reciprocallink"].ToString() ;
+			}
+			Eddr.Close();
 			
-				string strSel = "Select keyvalue from submaster where keyname='CrawlURLVal'";
-				System.Data.OleDb.OleDbCommand cmd = new System.Data.OleDb.OleDbCommand ( strSel,Edconnection);
-				System.Data.OleDb.OleDbDataReader cmdDR = cmd.ExecuteReader();
-				while (cmdDR.Read())
-				{
-					clVal = cmdDR["keyvalue"].ToString() ;
-					clVal=clVal.ToLower();
-				}
-				cmdDR.Close();
-			}
-			finally
+			string strSel = "Select keyvalue from submaster where keyname='CrawlURLVal'";
+			System.Data.OleDb.OleDbCommand cmd = new System.Data.OleDb.OleDbCommand ( strSel,Edconnection);
+			System.Data.OleDb.OleDbDataReader cmdDR = cmd.ExecuteReader();
+			while (cmdDR.Read())
 			{
-				Edconnection.Close();
+				clVal = cmdDR["keyvalue"].ToString() ;
+				clVal=clVal.ToLower();
 			}
+			cmdDR.Close();
+			Edconnection.Close();
 
 			if(rlVal !="" && clVal !="")
 				strUrlval =rlVal +"^"+ clVal;
