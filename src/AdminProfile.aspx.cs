@@ -105,8 +105,6 @@ namespace DirectoryService
 				Edconnection.Open();
 				string strselect= "select * from adminmast,logmast";
 				System.Data.OleDb.OleDbCommand Edcommand = new System.Data.OleDb.OleDbCommand ( strselect,Edconnection);
-				System.Data.OleDb.OleDbDataAdapter Edadapter = new System.Data.OleDb.OleDbDataAdapter ();
-				Edadapter.SelectCommand=Edcommand;
 				System.Data.OleDb.OleDbDataReader Eddr = Edcommand.ExecuteReader(CommandBehavior.CloseConnection);
 				return Eddr;
 			}

@@ -85,7 +85,6 @@ namespace DirectoryService
 					{
 						if(dtCategory.Rows[iRowCounter][1].ToString() != strCompareCatcode)
 						{
-							string strDescription = dtCategory.Rows[iRowCounter][6].ToString();
 							strCompareCatcode = dtCategory.Rows[iRowCounter][1].ToString();
 
 							strValues +="<td width=30% height='50' valign='top'>";

@@ -293,7 +293,6 @@ namespace DirectoryService
 		/// <returns>Instance of OleDbDataReader containing details.</returns>
         public static OleDbDataReader GetRootCategoryDetails(string Catcode)
         {
-			string strval=string.Empty ;
 			OleDbConnection objcon=new OleDbConnection(clsGetString.GetConString());
 			objcon.Open();
 			string strsql="Select RootLinkText,description from catmast where CategoryCode=?";
@@ -310,7 +309,6 @@ namespace DirectoryService
 		/// 
 		public static OleDbDataReader Bind(string strSubCatCode)
 		{
-			string result =string.Empty ;	
 			string strCode =string.Empty ;	
 			OleDbConnection objcon=new OleDbConnection(clsGetString.GetConString());
 			objcon.Open();				
@@ -325,8 +323,6 @@ namespace DirectoryService
 			OleDbCommand objBindValueCmd = new OleDbCommand(strBindValue,objcon );
 			objBindValueCmd.Parameters.AddWithValue("@SubCatCode", strSubCatCode ?? string.Empty);
 			objBindValueCmd.Parameters.AddWithValue("@ccustcode", strCode);
-			OleDbDataAdapter objda = new OleDbDataAdapter();
-			objda.SelectCommand=objBindValueCmd;		
 			OleDbDataReader objread=objBindValueCmd.ExecuteReader(CommandBehavior.CloseConnection);			
 			return objread;
 		}
@@ -345,8 +341,6 @@ namespace DirectoryService
 			OleDbCommand objcmd=new OleDbCommand (strsql,objcon);
 			objcmd.Parameters.AddWithValue("@User", uname ?? string.Empty);
 			objcmd.Parameters.AddWithValue("@Password", pwd ?? string.Empty);
-			OleDbDataAdapter objda=new OleDbDataAdapter();
-			objda.SelectCommand=objcmd;
 			OleDbDataReader objread=objcmd.ExecuteReader(CommandBehavior.CloseConnection);					
 			bool blResult=objread.HasRows;
 			objread.Close();

@@ -92,14 +92,12 @@ namespace DirectoryService
 				AddInParameters(cmd,arrCodes);
 				cmd.ExecuteNonQuery();
 				
-				string sqltemp = strMonth;
-				string [] arstemp = sqltemp.Split(new Char[] {'|'});;
+				string [] arstemp = strMonth.Split(new Char[] {'|'});
 				string [] arrtemp;
 				for(int i=0;i<arstemp.Length -1 ;i++)
 				{
 					arrtemp = arstemp[i].Split(new char[] {'^'});
-					DateTime dttemp = new DateTime();
-					dttemp = DateTime.Now.AddMonths(Convert.ToInt32(arrtemp[1]));
+					DateTime dttemp = DateTime.Now.AddMonths(Convert.ToInt32(arrtemp[1]));
 
 					strSql="update SubCatMast set ExpDate=?,Expmonth=? where SubCatCode =?"; 
 					cmd.Connection=con;

@@ -133,7 +133,6 @@ namespace DirectoryService
                     strCustCode = objKeyGen.GenerateCustCode();
 
                     string strSubCatCode = string.Empty;
-                    KeyGen objKeyGen1 = new KeyGen();
                     strSubCatCode = objKeyGen.GenerateSubCatCode();
 
                     string queryCustMast = "INSERT INTO CustMast (CustCode,Email,ContactName,createddate) VALUES (?, ?, ?,Date())";

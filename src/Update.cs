@@ -21,9 +21,6 @@ namespace DirectoryService
 		{
             OleDbConnection oleDBconnection = new OleDbConnection(clsGetString.GetConString());
             oleDBconnection.Open();
-            string strSub = string.Empty;
-            strSub = catcode;
-
             try
             {
                 OleDbCommand Command = new OleDbCommand();
@@ -142,8 +139,7 @@ namespace DirectoryService
 	         finally
 	        {			
 	          	oleDBconnection.Close();	
-				System.ComponentModel.Component tr = oleDBconnection;
-  		        tr.Dispose();
+				oleDBconnection.Dispose();
 	        }	
 		}
 

@@ -28,7 +28,6 @@ namespace DirectoryService
 	        OleDbConnection oleDBconnection = new OleDbConnection(clsGetString.GetConString());
 	        oleDBconnection.Open();
             OleDbCommand Cmd1 = new OleDbCommand(mystring, oleDBconnection);
-            Cmd1.CommandText = mystring;
             Cmd1.Parameters.Add("password", OleDbType.Char).Value = pwd;
             Cmd1.Parameters.Add("name", OleDbType.Char).Value = Name;
             Cmd1.Parameters.Add("email", OleDbType.Char).Value = email;

@@ -49,9 +49,7 @@ namespace DirectoryService.Admin
 				HttpContext.Current.Response.StatusCode = 403;	// not logged in as admin
 				return;
 			}
-			string s=string.Empty;
-					s=GetUrlStatusNew(strCode);
-			HttpContext.Current.Response.Write(s);
+			HttpContext.Current.Response.Write(GetUrlStatusNew(strCode));
 		}
 		public string GetUrlStatusNew(string strCode)
 		{

@@ -77,8 +77,7 @@ namespace DirectoryService.Admin
 
 		private void bindDropDown()
 		{
-			DataSet dsDir = new DataSet();
-			dsDir = objInfo.GetAllDirectories();
+			DataSet dsDir = objInfo.GetAllDirectories();
 			ddlDir.DataSource = dsDir;
 			ddlDir.DataTextField = "RootLinkText";
 			ddlDir.DataValueField = "CategoryCode";
@@ -98,12 +97,10 @@ namespace DirectoryService.Admin
 			dirValue = Request.Form["ddlDir"];
 			if(stDate!=string.Empty)
 			{
-				stDate = stDate;
 				stDate=ConvertDateTime(stDate,false);
 			}
 			if(endDate!=string.Empty)
 			{
-				endDate=endDate;
 				endDate=ConvertDateTime(endDate,false);
 			}
 			if(stDate==null || endDate==null)
@@ -204,7 +201,6 @@ namespace DirectoryService.Admin
 					strStatus = "New";
 					if (e.Item.ItemType == ListItemType.AlternatingItem || e.Item.ItemType == ListItemType.Item)
 					{
-						Label lblStatus = (Label)e.Item.FindControl("lblStatus");
 						(((TableRow)e.Item).Cells[6].FindControl("lblStatus") as Label).Text = strStatus;					
 					}
 				}

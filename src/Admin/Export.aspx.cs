@@ -114,8 +114,7 @@ namespace DirectoryService.Admin
 
 			strDirectory=  Request.QueryString["dir"].ToString();
 			strExFlag= Request.QueryString["exFlag"].ToString();
-			DataSet objDs = new DataSet();
-			objDs= objInfo.GetBrokenLinksDetails(strDt1 , strDt2 , strDirectory);
+			DataSet objDs= objInfo.GetBrokenLinksDetails(strDt1 , strDt2 , strDirectory);
 			grdExport.DataSource=objDs;
 
 

@@ -96,7 +96,7 @@ namespace DirectoryService.Admin
 		/// <param name="e">System.Web.UI.ImageClickEventArgs</param>
 		private void btnSubGoto_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			bool result = Update.MoveCategory(this.hdnMoveCatCode.Value,subcatcode);				
+			Update.MoveCategory(this.hdnMoveCatCode.Value,subcatcode);				
 			string strScript="<script>window.opener.location.href='Directory.aspx';window.close();</script>";
 			RegisterClientScriptBlock("nothing",strScript);
 		}
