@@ -61,26 +61,25 @@ namespace DirectoryService
 			 * Calling Javascript function for blocking special characters
 			 */
 
-			TextBox txt = (TextBox)Page.FindControl("txtDescription");
-			txt.Attributes.Add("onblur","SplChars(this);");
+			txtDescription.Attributes.Add("onblur","SplChars(this);");
 			btnimageId.Attributes.Add("Onclick","return ValidateSearch();"); 
 
 			//If the fore page Directory is already loaded then...
 			if(Request.QueryString["SubCatCode"] != null && Request.QueryString["SubCatCode"] != "")
 			{
 				//Editing a link..
-				String strVariableString = Request.QueryString["SubCatCode"].ToString();
+				String strVariableString = Request.QueryString["SubCatCode"];
 				if(strVariableString == "1")
 				{ 
-					this.hdnSubCatCode.Value = Request.QueryString["SubCatCode"].ToString();
+					this.hdnSubCatCode.Value = Request.QueryString["SubCatCode"];
 					strVis = this.hdnSubCatCode.Value ;
 					txtLinkText.Text = "Add/Edit Link";
 				}
 				else
 				{
 					txtLinkText.Text = "Add/Edit Link";
-					strVis = Request.QueryString["SubCatCode"].ToString();
-					this.hdnSubCatCode.Value = Request.QueryString["SubCatCode"].ToString();
+					strVis = Request.QueryString["SubCatCode"];
+					this.hdnSubCatCode.Value = Request.QueryString["SubCatCode"];
 					DataBind();
 				}
 			}
@@ -248,25 +247,25 @@ namespace DirectoryService
 			if(objDataReader.Read())
 			{
 				if(objDataReader["contactname"].ToString() != "")
-					((TextBox)this.Page.FindControl("txtYourName")).Text = objDataReader["contactname"].ToString();
+					txtYourName.Text = objDataReader["contactname"].ToString();
 
 				if(objDataReader["Email"].ToString() != "")
-					((TextBox)this.Page.FindControl("txtEmail")).Text = objDataReader["Email"].ToString();
+					txtEmail.Text = objDataReader["Email"].ToString();
 
 				if(objDataReader["linktext"].ToString() != "")
-					((TextBox)this.Page.FindControl("txtTitle")).Text = objDataReader["linktext"].ToString();
+					txtTitle.Text = objDataReader["linktext"].ToString();
 
 				if(objDataReader["linkdesc"].ToString() != "")
-					((TextBox)this.Page.FindControl("txtDescription")).Text = objDataReader["linkdesc"].ToString();
+					txtDescription.Text = objDataReader["linkdesc"].ToString();
 
 				if(objDataReader["url"].ToString() != "")
-					((TextBox)this.Page.FindControl("txtURL")).Text = objDataReader["url"].ToString();
+					txtURL.Text = objDataReader["url"].ToString();
 
 				if(objDataReader["keywords"].ToString() != "")
-					((TextBox)this.Page.FindControl("txtKeywords")).Text = objDataReader["keywords"].ToString();
+					txtKeywords.Text = objDataReader["keywords"].ToString();
 
 				if(objDataReader["reciprocallink"].ToString() != "")
-					((TextBox)this.Page.FindControl("txtReciprocalLink")).Text = objDataReader["reciprocallink"].ToString();
+					txtReciprocalLink.Text = objDataReader["reciprocallink"].ToString();
 
 			}
 			objDataReader.Close();

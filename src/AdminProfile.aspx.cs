@@ -57,9 +57,9 @@ namespace DirectoryService
 			if(dr.Read())
 			{
 				if (dr["Name"].ToString()!="")
-					((TextBox)Page.FindControl("txtName")).Text = dr["Name"].ToString();
+					txtName.Text = dr["Name"].ToString();
 				if (dr["Email"].ToString()!="")
-					((TextBox)Page.FindControl("txtEmail")).Text = dr["Email"].ToString();
+					txtEmail.Text = dr["Email"].ToString();
 			}
 			dr.Close();
 		}

@@ -53,8 +53,8 @@ namespace DirectoryService
 				pnlDirectory.Visible = false;
 				pnlLinks.Visible = true ;
 				string strCatCode = string.Empty;
-				strCatCode = Request.QueryString["CatCode"].ToString();
-				this.hdnSubcatCode.Value = Request.QueryString["CatCode"].ToString();
+				strCatCode = Request.QueryString["CatCode"];
+				this.hdnSubcatCode.Value = Request.QueryString["CatCode"];
 				lblheading.InnerText = ListDirectoryInfo.GetCategoryName(strCatCode);
 				if(txtSearch.Text == string.Empty)
 					BindGrid(strCatCode);

@@ -29,8 +29,8 @@ namespace DirectoryService
             objread.Close();
             objcon.Close();
             objcmd.Parameters.Clear();
-            strkey = new string('0', (10 - strval.ToString().Length));
-            strkey = strkey + strval.ToString();
+            strkey = new string('0', (10 - strval.Length));
+            strkey = strkey + strval;
             return strkey;
         }
 
@@ -51,8 +51,8 @@ namespace DirectoryService
             objread.Close();
             objcon.Close();
             objcmd.Parameters.Clear();
-            strkey = new string('0', (10 - strval.ToString().Length));
-            strkey = strkey + strval.ToString();
+            strkey = new string('0', (10 - strval.Length));
+            strkey = strkey + strval;
             return strkey;
         }
         /// <summary>
@@ -74,8 +74,8 @@ namespace DirectoryService
             objread.Close();
             objcon.Close();
             objcmd.Parameters.Clear();
-            strkey = new string('0',(10-strval.ToString().Length));
-            strkey = strkey + strval.ToString();
+            strkey = new string('0',(10-strval.Length));
+            strkey = strkey + strval;
             return strkey;
         }
     }

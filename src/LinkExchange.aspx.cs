@@ -38,12 +38,12 @@ namespace DirectoryService
                 // get account details from objcls function
                 strinfo=objcls.GetSettings();
                 strrtn=strinfo.Split('^');
-                hdnurl.Value = strrtn[0].ToString();
-                lblURL.Text=strrtn[0].ToString();
-                lblTitle.Text=strrtn[1].ToString();
-                lblDescription.Text=strrtn[2].ToString();
-                lblKeywords.Text=strrtn[3].ToString();
-                lblEmail.Text=strrtn[4].ToString();		 
+                hdnurl.Value = strrtn[0];
+                lblURL.Text=strrtn[0];
+                lblTitle.Text=strrtn[1];
+                lblDescription.Text=strrtn[2];
+                lblKeywords.Text=strrtn[3];
+                lblEmail.Text=strrtn[4];		 
             }
         }
 

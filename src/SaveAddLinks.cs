@@ -45,10 +45,10 @@ namespace DirectoryService
                     string strEmail = context.Request.Form["txtEmail"].ToString();
                     string strYourName = context.Request.Form["txtYourName"].ToString();
                     Command.Parameters.Clear();
-                    if (strEmail.ToString() != "") { strUpdatecustmast = strUpdatecustmast + "email=?"; Command.Parameters.Add("email", OleDbType.Char).Value = strEmail; }
+                    if (strEmail != "") { strUpdatecustmast = strUpdatecustmast + "email=?"; Command.Parameters.Add("email", OleDbType.Char).Value = strEmail; }
                     else { strUpdatecustmast = strUpdatecustmast + "email=''"; }
 
-                    if (strYourName.ToString() != "") { strUpdatecustmast = strUpdatecustmast + ",ContactName=?"; Command.Parameters.Add("ContactName", OleDbType.Char).Value = strYourName; }
+                    if (strYourName != "") { strUpdatecustmast = strUpdatecustmast + ",ContactName=?"; Command.Parameters.Add("ContactName", OleDbType.Char).Value = strYourName; }
                     else { strUpdatecustmast = strUpdatecustmast + ",ContactName=''"; }
 
                     custmast = strUpdatecustmast + strcustwhere;
@@ -74,27 +74,27 @@ namespace DirectoryService
                     if (strExp == "12") ExpDate = System.DateTime.Now.AddMonths(12);
 
                     Command.Parameters.Clear();
-                    if (strCategory.ToString() != "") { strUpdatesubcat = strUpdatesubcat + "categorycode=?"; Command.Parameters.Add("categorycode", OleDbType.Char).Value = strCategory; }
+                    if (strCategory != "") { strUpdatesubcat = strUpdatesubcat + "categorycode=?"; Command.Parameters.Add("categorycode", OleDbType.Char).Value = strCategory; }
                     else { strUpdatesubcat = strUpdatesubcat + "categorycode=''"; }
 
-                    if (strTitle.ToString() != "") { strUpdatesubcat = strUpdatesubcat + ",LinkText=?"; Command.Parameters.Add("LinkText", OleDbType.Char).Value = strTitle; }
+                    if (strTitle != "") { strUpdatesubcat = strUpdatesubcat + ",LinkText=?"; Command.Parameters.Add("LinkText", OleDbType.Char).Value = strTitle; }
                     else { strUpdatesubcat = strUpdatesubcat + ",LinkText=''"; }
 
-                    if (strDescription.ToString() != "") { strUpdatesubcat = strUpdatesubcat + ",LinkDesc=?"; Command.Parameters.Add("LinkDesc", OleDbType.Char).Value = strDescription; }
+                    if (strDescription != "") { strUpdatesubcat = strUpdatesubcat + ",LinkDesc=?"; Command.Parameters.Add("LinkDesc", OleDbType.Char).Value = strDescription; }
                     else { strUpdatesubcat = strUpdatesubcat + ",LinkDesc=''"; }
 
-                    if (strKeywords.ToString() != "") { strUpdatesubcat = strUpdatesubcat + ",Keywords=?"; Command.Parameters.Add("Keywords", OleDbType.Char).Value = strKeywords; }
+                    if (strKeywords != "") { strUpdatesubcat = strUpdatesubcat + ",Keywords=?"; Command.Parameters.Add("Keywords", OleDbType.Char).Value = strKeywords; }
                     else { strUpdatesubcat = strUpdatesubcat + ",Keywords=''"; }
 
-                    if (strURL.ToString() != "") { strUpdatesubcat = strUpdatesubcat + ",URL=?"; Command.Parameters.Add("URL", OleDbType.Char).Value = strURL; }
+                    if (strURL != "") { strUpdatesubcat = strUpdatesubcat + ",URL=?"; Command.Parameters.Add("URL", OleDbType.Char).Value = strURL; }
                     else { strUpdatesubcat = strUpdatesubcat + ",URL=''"; }
 
-                    if (strExp.ToString() != "") { strUpdatesubcat = strUpdatesubcat + ",ExpMonth=?"; Command.Parameters.Add("ExpMonth", OleDbType.Char).Value = strExp; }
+                    if (strExp != "") { strUpdatesubcat = strUpdatesubcat + ",ExpMonth=?"; Command.Parameters.Add("ExpMonth", OleDbType.Char).Value = strExp; }
                     else { strUpdatesubcat = strUpdatesubcat + ",ExpMonth=''"; }
 
                     strUpdatesubcat = strUpdatesubcat + ",ExpDate=?"; Command.Parameters.Add("ExpDate", OleDbType.Date).Value = ExpDate;
 
-                    if (strreciprocal_link.ToString() != "") { strUpdatesubcat = strUpdatesubcat + ",ReciprocalLink=?"; Command.Parameters.Add("ReciprocalLink", OleDbType.Char).Value = strreciprocal_link; }
+                    if (strreciprocal_link != "") { strUpdatesubcat = strUpdatesubcat + ",ReciprocalLink=?"; Command.Parameters.Add("ReciprocalLink", OleDbType.Char).Value = strreciprocal_link; }
                     else { strUpdatesubcat = strUpdatesubcat + ",ReciprocalLink=''"; }
 
                     strUpdatesubcat = strUpdatesubcat + ",CreatedDate=date()";
@@ -142,9 +142,9 @@ namespace DirectoryService
                     CustMastCmd.Transaction = oTrans;
 
                     CustMastCmd.Parameters.Add("CustCode", OleDbType.Char).Value = strCustCode;
-                    if (strEmail.ToString() != "") { CustMastCmd.Parameters.Add("Email", OleDbType.Char).Value = strEmail; }
+                    if (strEmail != "") { CustMastCmd.Parameters.Add("Email", OleDbType.Char).Value = strEmail; }
                     else { CustMastCmd.Parameters.Add("Email", OleDbType.Char).Value = System.DBNull.Value; }
-                    if (strYourName.ToString() != "") { CustMastCmd.Parameters.Add("ContactName", OleDbType.Char).Value = strYourName; }
+                    if (strYourName != "") { CustMastCmd.Parameters.Add("ContactName", OleDbType.Char).Value = strYourName; }
                     else { CustMastCmd.Parameters.Add("ContactName", OleDbType.Char).Value = System.DBNull.Value; }
                     CustMastCmd.ExecuteNonQuery();
                     CustMastCmd.Parameters.Clear();
@@ -163,22 +163,22 @@ namespace DirectoryService
                     SubCatMastCmd.Transaction = oTrans;
                     SubCatMastCmd.Parameters.Add("CustCode", OleDbType.Char).Value = strCustCode;
                     SubCatMastCmd.Parameters.Add("SubCatCode", OleDbType.Char).Value = strSubCatCode;
-                    if (strCategory.ToString() != "") { SubCatMastCmd.Parameters.Add("CategoryCode", OleDbType.Char).Value = strCategory; }
+                    if (strCategory != "") { SubCatMastCmd.Parameters.Add("CategoryCode", OleDbType.Char).Value = strCategory; }
                     else { SubCatMastCmd.Parameters.Add("CategoryCode", OleDbType.Char).Value = System.DBNull.Value; }
 
-                    if (strTitle.ToString() != "") { SubCatMastCmd.Parameters.Add("LinkText", OleDbType.Char).Value = strTitle; }
+                    if (strTitle != "") { SubCatMastCmd.Parameters.Add("LinkText", OleDbType.Char).Value = strTitle; }
                     else { SubCatMastCmd.Parameters.Add("LinkText", OleDbType.Char).Value = System.DBNull.Value; }
 
-                    if (strDescription.ToString() != "") { SubCatMastCmd.Parameters.Add("LinkDesc", OleDbType.Char).Value = strDescription; }
+                    if (strDescription != "") { SubCatMastCmd.Parameters.Add("LinkDesc", OleDbType.Char).Value = strDescription; }
                     else { SubCatMastCmd.Parameters.Add("LinkDesc", OleDbType.Char).Value = System.DBNull.Value; }
 
-                    if (strKeywords.ToString() != "") { SubCatMastCmd.Parameters.Add("Keywords", OleDbType.Char).Value = strKeywords; }
+                    if (strKeywords != "") { SubCatMastCmd.Parameters.Add("Keywords", OleDbType.Char).Value = strKeywords; }
                     else { SubCatMastCmd.Parameters.Add("Keywords", OleDbType.Char).Value = System.DBNull.Value; }
 
-                    if (strURL.ToString() != "") { SubCatMastCmd.Parameters.Add("URL", OleDbType.Char).Value = strURL; }
+                    if (strURL != "") { SubCatMastCmd.Parameters.Add("URL", OleDbType.Char).Value = strURL; }
                     else { SubCatMastCmd.Parameters.Add("URL", OleDbType.Char).Value = System.DBNull.Value; }
 
-                    if (strreciprocal_link.ToString() != "") { SubCatMastCmd.Parameters.Add("ReciprocalLink", OleDbType.Char).Value = strreciprocal_link; }
+                    if (strreciprocal_link != "") { SubCatMastCmd.Parameters.Add("ReciprocalLink", OleDbType.Char).Value = strreciprocal_link; }
                     else { SubCatMastCmd.Parameters.Add("ReciprocalLink", OleDbType.Char).Value = System.DBNull.Value; }
 
                     if (strSub != "")
@@ -277,9 +277,9 @@ namespace DirectoryService
                 OleDbCommand catCmd = new OleDbCommand(catmast, oleDBconnection);
                 catCmd.Transaction = oTrans;
                 catCmd.Parameters.Add("CategoryCode", OleDbType.Char).Value = strCatCode;
-                if (strSubCategory.ToString() != "") { catCmd.Parameters.Add("RootLinkText", OleDbType.Char).Value = strSubCategory; }
+                if (strSubCategory != "") { catCmd.Parameters.Add("RootLinkText", OleDbType.Char).Value = strSubCategory; }
                 else { catCmd.Parameters.Add("RootLinkText", OleDbType.Char).Value = System.DBNull.Value; }
-                if (strDescription.ToString() != "") { catCmd.Parameters.Add("Description", OleDbType.Char).Value = strDescription; }
+                if (strDescription != "") { catCmd.Parameters.Add("Description", OleDbType.Char).Value = strDescription; }
                 else { catCmd.Parameters.Add("Description", OleDbType.Char).Value = System.DBNull.Value; }
                 catCmd.ExecuteNonQuery();
                 catCmd.Parameters.Clear();

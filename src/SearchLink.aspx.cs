@@ -44,7 +44,7 @@ namespace DirectoryService
             btnimageId.Attributes.Add("Onclick", "return ValidateSearch();");
             if (Request.QueryString["Search"] != null)
             {
-                string strSubcatcode = Request.QueryString["Search"].ToString();
+                string strSubcatcode = Request.QueryString["Search"];
                 hdnSubcatCode.Value = strSubcatcode;
                 
                 Bindgrid(strSubcatcode);

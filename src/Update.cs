@@ -34,9 +34,9 @@ namespace DirectoryService
                 string strSubCategory = context.Request.Form["txtDirectory"].ToString();
                 string strDescription = context.Request.Form["txtDirDes"].ToString();
 
-                if (strSubCategory.ToString() != "") { strUpdatesubcat = strUpdatesubcat + "RootLinkText=?"; Command.Parameters.Add("RootLinkText", OleDbType.Char).Value = strSubCategory; }
+                if (strSubCategory != "") { strUpdatesubcat = strUpdatesubcat + "RootLinkText=?"; Command.Parameters.Add("RootLinkText", OleDbType.Char).Value = strSubCategory; }
                 else { strUpdatesubcat = strUpdatesubcat + "RootLinkText=''"; }
-                if (strDescription.ToString() != "") { strUpdatesubcat = strUpdatesubcat + ",Description=?"; Command.Parameters.Add("Description", OleDbType.Char).Value = strDescription; }
+                if (strDescription != "") { strUpdatesubcat = strUpdatesubcat + ",Description=?"; Command.Parameters.Add("Description", OleDbType.Char).Value = strDescription; }
                 else { strUpdatesubcat = strUpdatesubcat + ",Description=''"; }
                 subcat = strUpdatesubcat + strsubcatwhere;
                 Command.Parameters.Add("CategoryCode", OleDbType.Char).Value = catcode ?? string.Empty;

@@ -18,16 +18,15 @@ namespace DirectoryService.Admin
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			Response.Expires = -1;
-			TextBox txt= (TextBox)Page.FindControl("txtDirDes");
-			txt.Attributes.Add("onblur","SplChars(this);");
+			txtDirDes.Attributes.Add("onblur","SplChars(this);");
 			if(Session["UserInfo"]!=null)
 			{
 				if(Session["UserInfo"].ToString()!=string.Empty)
 				{
-					if(Request.QueryString["CatCode"]!=null && Request.QueryString["CatCode"].ToString() !="New" )
+					if(Request.QueryString["CatCode"]!=null && Request.QueryString["CatCode"] !="New" )
 					{
-						catcode = Request.QueryString["CatCode"].ToString();
-						hdnCatCode.Value  = Request.QueryString["CatCode"].ToString();
+						catcode = Request.QueryString["CatCode"];
+						hdnCatCode.Value  = Request.QueryString["CatCode"];
 						System.Data.OleDb.OleDbDataReader dr = ListDirectoryInfo.GetRootCategoryDetails(catcode);
 						while(dr.Read())
 						{

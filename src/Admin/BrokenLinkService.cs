@@ -64,8 +64,8 @@ namespace DirectoryService.Admin
 			if(strURLValue !="")
 			{
 				strVal = strURLValue.Split('^');
-				rLink   = strVal[0].ToString();
-				strAuxList  = strVal[1].ToString();
+				rLink   = strVal[0];
+				strAuxList  = strVal[1];
 			}
 			else
 			{

@@ -38,8 +38,7 @@ namespace DirectoryService.Admin
 				if(Session["UserInfo"].ToString()!=string.Empty)
 				{
 
-					TextBox txt=(TextBox)Page.FindControl("txtGoTo");
-					txt.Attributes.Add("onkeypress","javascript:checkNum(event.keyCode)");
+					txtGoTo.Attributes.Add("onkeypress","javascript:checkNum(event.keyCode)");
 	
 					if(!IsPostBack)
 						bindDropDown();
@@ -201,7 +200,7 @@ namespace DirectoryService.Admin
 					strStatus = "New";
 					if (e.Item.ItemType == ListItemType.AlternatingItem || e.Item.ItemType == ListItemType.Item)
 					{
-						(((TableRow)e.Item).Cells[6].FindControl("lblStatus") as Label).Text = strStatus;					
+						(e.Item.Cells[6].FindControl("lblStatus") as Label).Text = strStatus;					
 					}
 				}
 			}

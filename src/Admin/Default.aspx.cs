@@ -98,11 +98,11 @@ namespace DirectoryService.Admin
 					strLogInfo = objInfo.LoginInfo(strUserName,strPassword);
 					string[] strLogValues  = strLogInfo.Split('^');
 					
-					Session["Ucode"] = strLogValues[3].ToString();
-					Session["Utype"] = strLogValues[2].ToString();
-					Session["UserName"] = strLogValues[0].ToString();
+					Session["Ucode"] = strLogValues[3];
+					Session["Utype"] = strLogValues[2];
+					Session["UserName"] = strLogValues[0];
 
-					if(strUserName.ToString().ToLower()=="admin")
+					if(strUserName.ToLower()=="admin")
 					{
 						Session["UserInfo"] = "admin";
 						Response.Redirect("PendingLinks.aspx");

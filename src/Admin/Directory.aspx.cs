@@ -116,7 +116,7 @@ namespace DirectoryService.Admin
 
 					if (this.Request.QueryString["catCode"] !=null)
 					{
-						SubCatcode = Request.QueryString["catCode"].ToString(); 
+						SubCatcode = Request.QueryString["catCode"]; 
 						lblSubCat.Text = ListDirectoryInfo.GetCategoryName(SubCatcode);						
 						BindSubGrid(SubCatcode);
 					}							
@@ -311,7 +311,7 @@ namespace DirectoryService.Admin
 		private void dgLinks_ItemDataBound(object sender, System.Web.UI.WebControls.DataGridItemEventArgs e)
 		{
 			if(e.Item.ItemType == ListItemType.Item || e.Item.ItemType == ListItemType.AlternatingItem)
-				((TableRow)e.Item).Cells[2].Attributes.Add("OnClick","javascript:return OpenDelete();");
+				e.Item.Cells[2].Attributes.Add("OnClick","javascript:return OpenDelete();");
 		}
 		#endregion
 
@@ -320,7 +320,7 @@ namespace DirectoryService.Admin
 		{
 			if(e.Item.ItemType == ListItemType.Header)	return;
 
-			string strCatcode = ((HtmlInputHidden)((TableRow)e.Item).Cells[1].FindControl("hdncatcodeval")).Value ;
+			string strCatcode = ((HtmlInputHidden)e.Item.Cells[1].FindControl("hdncatcodeval")).Value ;
 						
 			if(e.CommandName == "Delete2")
 				Update.DeleteCategory(strCatcode);

@@ -124,9 +124,9 @@ namespace DirectoryService.Admin
 				strIndex="";
 
 			
-			if (strIndex.ToString()!="")
+			if (strIndex!="")
 			{
-				grdExport.CurrentPageIndex=Convert.ToInt32(strIndex.ToString());
+				grdExport.CurrentPageIndex=Convert.ToInt32(strIndex);
 				grdExport.PageSize = 5;
 			}
 

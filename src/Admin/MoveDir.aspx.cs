@@ -60,7 +60,7 @@ namespace DirectoryService.Admin
 				Response.Redirect("Default.aspx");		
 
 			if (this.Request.QueryString["SubCatCode"] !=null)
-				subcatcode = Request.QueryString["SubCatCode"].ToString();
+				subcatcode = Request.QueryString["SubCatCode"];
 
 			
 			this.btnSubGoto.Attributes.Add("onClick","javascript:return fnGetRadioValue()");

@@ -39,11 +39,11 @@ namespace DirectoryService.Admin
 					{
 						strinfo = objcls.GetSettings();
 						arr = strinfo.Split('^');
-						txtDomain.Text = arr[0].ToString();
-						txtTitle.Text = arr[1].ToString();
-						txtDescription.Text = arr[2].ToString();
-						txtKeywords.Text = arr[3].ToString();
-						txtEmail.Text = arr[4].ToString();
+						txtDomain.Text = arr[0];
+						txtTitle.Text = arr[1];
+						txtDescription.Text = arr[2];
+						txtKeywords.Text = arr[3];
+						txtEmail.Text = arr[4];
 					}
 					submit.Attributes.Add("onclick", "return fnValidate();");
 				}
