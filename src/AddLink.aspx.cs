@@ -68,8 +68,8 @@ namespace DirectoryService
 			if(Request.QueryString["SubCatCode"] != null && Request.QueryString["SubCatCode"] != "")
 			{
 				//Editing a link..
-				String strVariableString = Request.QueryString["SubCatCode"];
-				if(strVariableString == "1")
+				String strSubCatCode = Request.QueryString["SubCatCode"];
+				if(strSubCatCode == "1")
 				{ 
 					this.hdnSubCatCode.Value = Request.QueryString["SubCatCode"];
 					strVis = this.hdnSubCatCode.Value ;

@@ -92,21 +92,21 @@ namespace DirectoryService
 				AddInParameters(cmd,arrCodes);
 				cmd.ExecuteNonQuery();
 				
-				string [] arstemp = strMonth.Split(new Char[] {'|'});
-				string [] arrtemp;
-				for(int i=0;i<arstemp.Length -1 ;i++)
+				string [] arrLinks = strMonth.Split(new Char[] {'|'});
+				string [] arrLink;
+				for(int i=0;i<arrLinks.Length -1 ;i++)
 				{
-					arrtemp = arstemp[i].Split(new char[] {'^'});
-					DateTime dttemp = DateTime.Now.AddMonths(Convert.ToInt32(arrtemp[1]));
+					arrLink = arrLinks[i].Split(new char[] {'^'});
+					DateTime dtExpDate = DateTime.Now.AddMonths(Convert.ToInt32(arrLink[1]));
 
 					strSql="update SubCatMast set ExpDate=?,Expmonth=? where SubCatCode =?"; 
 					cmd.Connection=con;
 					cmd.CommandText=strSql;
 					cmd.Transaction=trans;
 					cmd.Parameters.Clear();
-					cmd.Parameters.Add(new OleDbParameter("@ExpDate",dttemp));
-					cmd.Parameters.Add(new OleDbParameter("@Expmonth",Convert.ToInt32(arrtemp[1])));
-					cmd.Parameters.Add(new OleDbParameter("@SubCatCode",arrtemp[0]));
+					cmd.Parameters.Add(new OleDbParameter("@ExpDate",dtExpDate));
+					cmd.Parameters.Add(new OleDbParameter("@Expmonth",Convert.ToInt32(arrLink[1])));
+					cmd.Parameters.Add(new OleDbParameter("@SubCatCode",arrLink[0]));
 					cmd.ExecuteNonQuery();
 				}
 				trans.Commit();

@@ -270,14 +270,14 @@ namespace DirectoryService
                 Command.Connection = oleDBconnection;
 
                 string catmast = "INSERT INTO CatMast (CategoryCode,RootLinkText,Description,Active,CreatedDate) VALUES (?, ?, ?,1,Date())";
-                string strSubCategory = context.Request.Form["txtDirectory"].ToString();
+                string strDirectory = context.Request.Form["txtDirectory"].ToString();
                 string strDescription = context.Request.Form["txtDirDes"].ToString();
 
                 
                 OleDbCommand catCmd = new OleDbCommand(catmast, oleDBconnection);
                 catCmd.Transaction = oTrans;
                 catCmd.Parameters.Add("CategoryCode", OleDbType.Char).Value = strCatCode;
-                if (strSubCategory != "") { catCmd.Parameters.Add("RootLinkText", OleDbType.Char).Value = strSubCategory; }
+                if (strDirectory != "") { catCmd.Parameters.Add("RootLinkText", OleDbType.Char).Value = strDirectory; }
                 else { catCmd.Parameters.Add("RootLinkText", OleDbType.Char).Value = System.DBNull.Value; }
                 if (strDescription != "") { catCmd.Parameters.Add("Description", OleDbType.Char).Value = strDescription; }
                 else { catCmd.Parameters.Add("Description", OleDbType.Char).Value = System.DBNull.Value; }

@@ -44,10 +44,10 @@ namespace DirectoryService
             btnimageId.Attributes.Add("Onclick", "return ValidateSearch();");
             if (Request.QueryString["Search"] != null)
             {
-                string strSubcatcode = Request.QueryString["Search"];
-                hdnSubcatCode.Value = strSubcatcode;
+                string strSearch = Request.QueryString["Search"];
+                hdnSubcatCode.Value = strSearch;
                 
-                Bindgrid(strSubcatcode);
+                Bindgrid(strSearch);
                 
             }
         }

@@ -27,20 +27,20 @@ namespace DirectoryService
                 Command.CommandType = CommandType.Text;
                 Command.Connection = oleDBconnection;
 
-                string subcat;
-                string strUpdatesubcat = "Update CatMast set ";
-                string strsubcatwhere = " where CategoryCode=?";
+                string catmast;
+                string strUpdatecat = "Update CatMast set ";
+                string strcatwhere = " where CategoryCode=?";
 
-                string strSubCategory = context.Request.Form["txtDirectory"].ToString();
+                string strDirectory = context.Request.Form["txtDirectory"].ToString();
                 string strDescription = context.Request.Form["txtDirDes"].ToString();
 
-                if (strSubCategory != "") { strUpdatesubcat = strUpdatesubcat + "RootLinkText=?"; Command.Parameters.Add("RootLinkText", OleDbType.Char).Value = strSubCategory; }
-                else { strUpdatesubcat = strUpdatesubcat + "RootLinkText=''"; }
-                if (strDescription != "") { strUpdatesubcat = strUpdatesubcat + ",Description=?"; Command.Parameters.Add("Description", OleDbType.Char).Value = strDescription; }
-                else { strUpdatesubcat = strUpdatesubcat + ",Description=''"; }
-                subcat = strUpdatesubcat + strsubcatwhere;
+                if (strDirectory != "") { strUpdatecat = strUpdatecat + "RootLinkText=?"; Command.Parameters.Add("RootLinkText", OleDbType.Char).Value = strDirectory; }
+                else { strUpdatecat = strUpdatecat + "RootLinkText=''"; }
+                if (strDescription != "") { strUpdatecat = strUpdatecat + ",Description=?"; Command.Parameters.Add("Description", OleDbType.Char).Value = strDescription; }
+                else { strUpdatecat = strUpdatecat + ",Description=''"; }
+                catmast = strUpdatecat + strcatwhere;
                 Command.Parameters.Add("CategoryCode", OleDbType.Char).Value = catcode ?? string.Empty;
-                Command.CommandText = subcat;
+                Command.CommandText = catmast;
                 Command.ExecuteNonQuery();
                 oleDBconnection.Close();
                 return true;

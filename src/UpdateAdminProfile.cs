@@ -15,19 +15,19 @@ namespace DirectoryService
 		public static bool UpdateAdminProfilecommand(HttpContext context)
 		{
 			 
-            DirectoryService.Admin.Default strAdmin = new DirectoryService.Admin.Default();
-            string ucode = strAdmin.Session["Ucode"].ToString();
-            string ulogname = strAdmin.Session["UserName"].ToString();
-            string utype    = strAdmin.Session["Utype"].ToString();
+            DirectoryService.Admin.Default objAdmin = new DirectoryService.Admin.Default();
+            string ucode = objAdmin.Session["Ucode"].ToString();
+            string ulogname = objAdmin.Session["UserName"].ToString();
+            string utype    = objAdmin.Session["Utype"].ToString();
             string Name        = context.Request.Form["txtName"].ToString();
             string email        = context.Request.Form["txtEmail"].ToString();
             string pwd          = context.Request.Form["txtPassword"].ToString();
 
  
-            string mystring = "update LogMast log,AdminMast admin set log.password=? , admin.name=? , admin.email=? where log.utype='admin' and log.ucode=1";
+            string strSql = "update LogMast log,AdminMast admin set log.password=? , admin.name=? , admin.email=? where log.utype='admin' and log.ucode=1";
 	        OleDbConnection oleDBconnection = new OleDbConnection(clsGetString.GetConString());
 	        oleDBconnection.Open();
-            OleDbCommand Cmd1 = new OleDbCommand(mystring, oleDBconnection);
+            OleDbCommand Cmd1 = new OleDbCommand(strSql, oleDBconnection);
             Cmd1.Parameters.Add("password", OleDbType.Char).Value = pwd;
             Cmd1.Parameters.Add("name", OleDbType.Char).Value = Name;
             Cmd1.Parameters.Add("email", OleDbType.Char).Value = email;

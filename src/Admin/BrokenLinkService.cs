@@ -57,7 +57,7 @@ namespace DirectoryService.Admin
 			string rLink = string.Empty;
 			string hosturl = string.Empty;
 			string strURLValue =string.Empty;
-			string strAuxList =string.Empty;
+			string strCrawlURL =string.Empty;
 
 			strURLValue=GetURLvalues(strCode);
 			string[] strVal;
@@ -65,12 +65,12 @@ namespace DirectoryService.Admin
 			{
 				strVal = strURLValue.Split('^');
 				rLink   = strVal[0];
-				strAuxList  = strVal[1];
+				strCrawlURL  = strVal[1];
 			}
 			else
 			{
 				rLink ="";
-				strAuxList ="";
+				strCrawlURL ="";
 			}
 			hosturl =rLink;
 			if(hosturl !="")
@@ -92,9 +92,9 @@ namespace DirectoryService.Admin
 						sr.Close();
 					}
 					semiContent = semiContent.ToLower();
-					if(strAuxList !="")
+					if(strCrawlURL !="")
 					{
-						if(semiContent.IndexOf(strAuxList.ToLower())>=0)
+						if(semiContent.IndexOf(strCrawlURL.ToLower())>=0)
 						{
 							strvalue = "Pass";
 						}

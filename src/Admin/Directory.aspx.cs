@@ -94,7 +94,7 @@ namespace DirectoryService.Admin
 		///		Defines the hdnIndex for Handling Current Page Index purpose and its HTML.
 		/// </summary>		
 		protected System.Web.UI.HtmlControls.HtmlInputHidden hdnIndex;
-    public string SubCatcode = string.Empty;
+    public string CatCode = string.Empty;
 
 		/// <summary>
 		///		Event Handler for Sub Category Page.
@@ -116,9 +116,9 @@ namespace DirectoryService.Admin
 
 					if (this.Request.QueryString["catCode"] !=null)
 					{
-						SubCatcode = Request.QueryString["catCode"]; 
-						lblSubCat.Text = ListDirectoryInfo.GetCategoryName(SubCatcode);						
-						BindSubGrid(SubCatcode);
+						CatCode = Request.QueryString["catCode"]; 
+						lblSubCat.Text = ListDirectoryInfo.GetCategoryName(CatCode);						
+						BindSubGrid(CatCode);
 					}							
 					BindGrid();
 				}
@@ -168,7 +168,7 @@ namespace DirectoryService.Admin
 			if(dgsubDir.CurrentPageIndex > 0)
 			{				
 				dgsubDir.CurrentPageIndex = dgsubDir.CurrentPageIndex - 1;
-				BindSubGrid(SubCatcode);
+				BindSubGrid(CatCode);
 			}
 		}
 		
@@ -183,7 +183,7 @@ namespace DirectoryService.Admin
 			if(dgsubDir.CurrentPageIndex < dgsubDir.PageCount - 1)
 			{
 				dgsubDir.CurrentPageIndex = dgsubDir.CurrentPageIndex + 1;
-				BindSubGrid(SubCatcode);
+				BindSubGrid(CatCode);
 			}
 		}
 
@@ -198,7 +198,7 @@ namespace DirectoryService.Admin
 			if(dgsubDir.PageCount > 0)
 			{
 				dgsubDir.CurrentPageIndex = 0;
-				BindSubGrid(SubCatcode);
+				BindSubGrid(CatCode);
 			}
 		}
 
@@ -213,7 +213,7 @@ namespace DirectoryService.Admin
 			if(dgsubDir.PageCount > 0)
 			{
 				dgsubDir.CurrentPageIndex = dgsubDir.PageCount - 1;
-				BindSubGrid(SubCatcode);
+				BindSubGrid(CatCode);
 			}
 		}	
 
@@ -238,7 +238,7 @@ namespace DirectoryService.Admin
 				else
 				{
 					dgsubDir.CurrentPageIndex = iTargetpage;
-					BindSubGrid(SubCatcode);
+					BindSubGrid(CatCode);
 				}
 			}
 			catch(System.Exception)
@@ -315,7 +315,7 @@ namespace DirectoryService.Admin
 		}
 		#endregion
 
-		#region MyRegion 3
+		#region Grid Item Command Event Handler
 		private void dgLinks_ItemCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
 			if(e.Item.ItemType == ListItemType.Header)	return;
@@ -329,7 +329,7 @@ namespace DirectoryService.Admin
 		}
 		#endregion
 
-		#region MyRegion 4
+		#region Bind Grid
 		/// <summary>
 		/// 	This Method Binds the Grid of the Category with View ,Go Link Buttons.Used in Admin
 		///     directory page for the Binding Grid purpose.
