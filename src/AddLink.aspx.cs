@@ -138,12 +138,7 @@ namespace DirectoryService
 		public void SaveFunction()
 		{
 			
-			HttpRequest request;
-			HttpResponse response;
-			HttpContext context;
-			request = Request;
-			response = Response;
-			context = new HttpContext(request, response);			
+			HttpContext context = new HttpContext(Request, Response);
 
 			if(this.hdnSubCatCode.Value == "") //New Link Added
 			{			

@@ -115,9 +115,7 @@ namespace DirectoryService
 		}
 		public void UpdateFunction()
 		{
-			HttpRequest objreq = Request;
-			HttpResponse objres = Response;
-			HttpContext objcontext = new HttpContext(objreq,objres);
+			HttpContext objcontext = new HttpContext(Request,Response);
 			if(UpdateAdminProfile.UpdateAdminProfilecommand(objcontext))
 				strScript="Saved";
 			}

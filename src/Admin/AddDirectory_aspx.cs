@@ -70,9 +70,7 @@ namespace DirectoryService.Admin
 		private void btnAddDirectory_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
 			//Assign Values to Properties			
-			HttpRequest objreq = Request;
-			HttpResponse objres = Response;
-			HttpContext objcontext = new HttpContext(objreq,objres);
+			HttpContext objcontext = new HttpContext(Request,Response);
 			bool flag;
 			if(catcode=="")
 			{

@@ -55,7 +55,6 @@ namespace DirectoryService.Admin
 		{
 			string strvalue = string.Empty;
 			string rLink = string.Empty;
-			string hosturl = string.Empty;
 			string strURLValue =string.Empty;
 			string strCrawlURL =string.Empty;
 
@@ -72,12 +71,11 @@ namespace DirectoryService.Admin
 				rLink ="";
 				strCrawlURL ="";
 			}
-			hosturl =rLink;
-			if(hosturl !="")
+			if(rLink !="")
 			{
 				try
 				{
-					HttpWebRequest httReq = (HttpWebRequest)HttpWebRequest.Create(hosturl);
+					HttpWebRequest httReq = (HttpWebRequest)HttpWebRequest.Create(rLink);
 					httReq.Timeout = 30000;
 					HttpWebResponse httResp =(HttpWebResponse)httReq.GetResponse();
 					StreamReader sr = new StreamReader(httResp.GetResponseStream());
